@@ -1,0 +1,45 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Clears touched ground items and living monsters, and turns itself off about one second after
+/// activation.
+/// </summary>
+public class Clearmonster : MonoBehaviour
+{
+
+    void Update()
+    {
+        // A new coroutine starts every frame. The first to finish deactivates the object, which
+        // stops the rest.
+        StartCoroutine(wait());
+    }
+
+    void OnTriggerStay2D(Collider2D other)
+    {
+        if(other.gameObject.tag == "Item")
+        {
+            ScriptItem Object = other.transform.gameObject.GetComponent<ScriptItem>();
+            if (Object.ground)
+            {
+                Object.Shotcheck();
+                other.transform.gameObject.GetComponent<Collider2D>().enabled = false;
+            }
+        }else if(other.gameObject.tag == "Monster" && !other.gameObject.GetComponent<Scriptmon>().Dead)
+        {
+            // Damage copies HP before HP is zeroed. The collider is disabled so each monster is
+            // cleared once.
+            Scriptmon Object = other.gameObject.GetComponent<Scriptmon>();
+            Object.Damage = Object.HP;
+            Object.Pierce = 999.0F;
+            Object.isAtk = true;
+            Object.HP = 0;
+            other.gameObject.GetComponent<Collider2D>().enabled = false;
+        }
+    }
+    IEnumerator wait()
+    {
+        yield return new WaitForSeconds(1);
+        gameObject.SetActive(false);
+    }
+}
