@@ -87,7 +87,7 @@ public class Bullet : MonoBehaviour
     void Update()
     {
         // Outside the Game state nothing moves and Charge is frozen, so a charge survives a pause.
-        if (Manager.instance.Gamestatus == Manager.GameStatus.Game)
+        if (Manager.instance.Gamestatus == Manager.Player_Status.Playing)
         {
             switch (Bullettype)
             {

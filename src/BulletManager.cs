@@ -55,7 +55,7 @@ public class BulletManager : MonoBehaviour
         // whatever state it had.
         if (!busy && !stun)
         {
-            if (Manager.instance.Gamestatus == Manager.Gamestate.Game)
+            if (Manager.instance.Gamestatus == Manager.Player_Status.Playing)
             {
                 if (Input.GetMouseButton(0))
                 {

@@ -787,6 +787,12 @@ public class MonManeger : MonoBehaviour {
                 monsterclone.transform.localScale = new Vector3(0.78f * wavenow.monster[number].size, 0.78f * wavenow.monster[number].size, 1);
                 countmonsterwave--;
                 break;
+            case "Bubble":
+                monsterclone = ObjectPool.instance.getPoolObject("Bubble", 21);
+                monsterclone.transform.localScale = new Vector3(wavenow.monster[number].size, wavenow.monster[number].size, 1);
+                // A bubble that bursts on the vehicle counts no kill, so it never needs one.
+                countmonsterwave--;
+                break;
             case "Heart":
                 monsterclone = ObjectPool.instance.getPoolObject("Heart", 13);
 
@@ -929,6 +935,11 @@ public class MonManeger : MonoBehaviour {
             case "Jumper3":
                 monsterclone = ObjectPool.instance.getPoolObject("Jumper3", 37);
                 monsterclone.transform.localScale = new Vector3(1.14f * wavenow.monster[number].size, 1.14f * wavenow.monster[number].size, 1);
+                break;
+            case "Bubble":
+                monsterclone = ObjectPool.instance.getPoolObject("Bubble", 21);
+                monsterclone.transform.localScale = new Vector3(wavenow.monster[number].size, wavenow.monster[number].size, 1);
+                countmonsterwave--;
                 break;
 
         }
