@@ -18,6 +18,8 @@ public class BattleScene
     public BgMove bg;
     public ObjectPool pool;
     public Result result;
+    public GameplayStart loading;
+    public Wavestagedata waves;
     public Camera camera;
     public EffectManager effects;
     public GameObject[] boss;
@@ -36,12 +38,12 @@ public class BattleScene
 
     public T With<T>(string name, float x = 0, float y = 0) where T : Component, new() => Go(name, x, y).AddComponent<T>();
 
-    public static BattleScene Build(int level, bool endless)
+    // An empty scene, inactive until its objects are wired; the Manager comes first.
+    public static BattleScene Empty()
     {
         var s = new BattleScene();
         s.root = new GameObject("Scene");
         s.root.SetActive(false);
-
         s.manager = s.With<Manager>("Manager");
         s.manager.BGMaudio = s.With<AudioSource>("BGM");
         s.manager.Effectaudio = s.With<AudioSource>("Effect sound");
@@ -51,7 +53,12 @@ public class BattleScene
         s.manager.Effectclip = Clips(6);
         s.manager.Gunclip = Clips(14);
         s.manager.BGMclip = Clips(7);
+        return s;
+    }
 
+    public static BattleScene Build(int level, bool endless)
+    {
+        BattleScene s = Empty();
         s.camera = s.With<Camera>("Main Camera");
         s.bg = s.With<BgMove>("Background");
         s.tank = s.Go("Tank", -6.5f, -2f);
@@ -73,8 +80,8 @@ public class BattleScene
         s.effects.TowerBoom = s.Go("Tower boom").transform;
         s.monsters = s.With<MonManeger>("Monster manager");
         s.pool = s.With<ObjectPool>("Object pool");
-        var waves = s.With<Wavestagedata>("Wave data");
-        var loading = s.With<GameplayStart>("Loading");
+        var waves = s.waves = s.With<Wavestagedata>("Wave data");
+        var loading = s.loading = s.With<GameplayStart>("Loading");
 
         var change = s.With<changechar>("Gameplay input");
         change.imgchange = new Sprite[9];
@@ -200,7 +207,7 @@ public class BattleScene
         foreach (int slot in new[] { 5, 6, 7, 10, 16, 17, 19, 20 })
         {
             // Endless waves also draw these slots; ground monsters stand in for them all.
-            s.Monster<Goblin>("Slot " + slot, slot, 1f, ground);
+            Inspector(s.Monster<Goblin>("Slot " + slot, slot, 1f, ground), 40, 3, 2, 0.5f);
         }
         var coin = s.Item<Gold>("Gold", 11, 10);
         coin.GoldText = s.With<Text>("Gold counter");
@@ -266,7 +273,7 @@ public class BattleScene
 
     static AudioClip[] Clips(int count) => Enumerable.Range(0, count).Select(i => new AudioClip()).ToArray();
 
-    static GameObject Hidden(GameObject go)
+    public static GameObject Hidden(GameObject go)
     {
         go.SetActive(false);
         return go;
@@ -302,13 +309,18 @@ public class BattleScene
     {
         GameObject go = Hidden(Go(name));
         go.AddComponent<CircleCollider2D>().radius = radius;
-        T mon = Scripted<T>(go, spawn);
-        mon.BaseMHP = mon.BaseHP = 400;
-        mon.BaseAtk = 8;
-        mon.BaseDef = 4;
-        mon.BaseSpeed = 0.4f;
-        mon.offer = new Monsterstatus { hp = 60, atk = 1, def = 0.5f, speed = 0.01f };
+        Inspector(Scripted<T>(go, spawn), 400, 8, 4, 0.4f);
         return go;
+    }
+
+    // Stats for monsters that monster.json does not cover, as an inspector would give them.
+    static void Inspector(Scriptmon mon, float hp, float atk, float def, float speed)
+    {
+        mon.BaseMHP = mon.BaseHP = hp;
+        mon.BaseAtk = atk;
+        mon.BaseDef = def;
+        mon.BaseSpeed = speed;
+        mon.offer = new Monsterstatus { hp = hp * 0.15f, atk = atk * 0.125f, def = def * 0.125f, speed = speed * 0.025f };
     }
 
     // A Spine-drawn monster with its health bar, wired to the scene.

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // The engine's state is static, so the tests run one at a time.
@@ -23,4 +25,50 @@ public abstract class EngineTest : IDisposable
             Directory.Delete(Application.persistentDataPath, true);
         }
     }
+
+    // The battle scene after its first frame, when every Start has run.
+    protected static BattleScene Battle(int level = 0, bool endless = false)
+    {
+        BattleScene s = BattleScene.Build(level, endless);
+        Engine.Step();
+        return s;
+    }
+
+    protected static Text Label(BattleScene s) => s.With<Text>("Label");
+
+    protected static Scriptmon Spawn(string pool, int slot, float x, float y, int level = 0)
+    {
+        GameObject go = ObjectPool.instance.getPoolObject(pool, slot);
+        Scriptmon mon = go.GetComponent<Scriptmon>();
+        mon.Level = level;
+        go.transform.position = new Vector3(x, y, 0);
+        go.SetActive(true);
+        return mon;
+    }
+
+    protected static void Press(BattleScene s, float x, float y)
+    {
+        Input.mousePosition = s.camera.WorldToScreenPoint(new Vector3(x, y, 0));
+        Input.mouseButtonHeld = true;
+    }
+
+    // Steps until the condition holds, at most `frames` frames; gives whether it held.
+    protected static bool StepUntil(Func<bool> done, int frames)
+    {
+        for (int i = 0; i < frames && !done(); i++)
+        {
+            Engine.Step();
+        }
+        return done();
+    }
+
+    // Puts hero `gun` in the first squad slot and its gun in the bullet manager.
+    protected static HeroStatus Arm(BattleScene s, Manager.Bullet_Type gun)
+    {
+        s.player.choose[0] = s.manager.hero[(int)gun];
+        s.player.Setchar1();
+        return s.player.choose[0];
+    }
+
+    protected static int ActiveIn(string pool) => ObjectPool.instance.ObjectPools[pool].Count(o => o.activeSelf);
 }
