@@ -1,0 +1,155 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class SquadTests : EngineTest
+{
+    static BattleScene Squad()
+    {
+        BattleScene s = BattleScene.Build(0, false);
+        s.manager.Charidset = new[] { 0, 1, 2 };
+        Engine.Step();
+        return s;
+    }
+
+    [Fact]
+    public void SquadHealthAndEnergy()
+    {
+        BattleScene s = Squad();
+        HPManager h = s.squad;
+        List<HeroStatus> c = s.player.choose;
+        c[0].PlayerHp = 50;
+        c[0].PlayerMp = 5;
+        c[1].PlayerMp = 4;
+        Engine.Step(10);
+        Assert.Equal(0.5f, h.HP.transform.localScale.x, 3);
+        Assert.Equal(0.5f, h.MP.transform.localScale.x, 3);
+        Assert.Equal(5f, c[0].PlayerMp);
+        Assert.Equal(4.2f, c[1].PlayerMp, 3);
+        Assert.Equal(0.42f, h.MP2.transform.localScale.x, 3);
+        c[0].PlayerHp = 0;
+        Engine.Step();
+        Assert.Equal(1, h.num);
+        Assert.True(h.x1.activeSelf);
+        Assert.Equal(Manager.Bullet_Type.Laser, s.guns.bullettype);
+        c[1].PlayerHp = 0;
+        Engine.Step();
+        Assert.Equal(2, h.num);
+        c[2].PlayerHp = -5;
+        Engine.Step();
+        Assert.Equal(0f, h.HP.transform.localScale.x);
+        Assert.True(h.revive.activeSelf);
+        Assert.Equal(Manager.Player_Status.Pause, s.manager.Gamestatus);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(StepUntil(() => s.manager.Gamestatus == Manager.Player_Status.Result, 600));
+        Assert.False(h.revive.activeSelf);
+        Assert.Equal(0, h.dead);
+    }
+
+    [Fact]
+    public void FallenHeroIsReplacedByTheLowestLivingSlot()
+    {
+        BattleScene s = Squad();
+        List<HeroStatus> c = s.player.choose;
+        s.squad.Getnum(2);
+        c[2].PlayerHp = 0;
+        Engine.Step();
+        Assert.Equal(0, s.squad.num);
+        Assert.True(s.squad.x3.activeSelf);
+        c[2].PlayerHp = 40;
+        c[1].PlayerHp = 0;
+        c[0].PlayerHp = 0;
+        Engine.Step();
+        Assert.Equal(2, s.squad.num);
+        Assert.Equal(Manager.Bullet_Type.Explode, s.guns.bullettype);
+    }
+
+    [Fact]
+    public void ReviveOnceThenTheNextFallEndsTheRun()
+    {
+        BattleScene s = Battle();
+        HPManager h = s.squad;
+        HeroStatus hero = s.player.choose[0];
+        hero.PlayerHp = 0;
+        Engine.Step();
+        Assert.True(h.revive.activeSelf);
+        h.reviveoption();
+        Assert.Equal(new[] { "once" }, s.manager.ads.requests);
+        Assert.False(s.manager.BGMaudio.mute);
+        Engine.Step(600);
+        Assert.True(h.revive.activeSelf);
+        h.reviveoption();
+        Assert.Equal(50f, hero.PlayerHp);
+        Assert.False(h.revive.activeSelf);
+        Assert.Equal(Manager.Player_Status.Playing, s.manager.Gamestatus);
+        Assert.Equal(1f, Time.timeScale);
+        hero.PlayerHp = 0;
+        Engine.Step();
+        Assert.False(h.revive.activeSelf);
+        Assert.Equal(Manager.Player_Status.Result, s.manager.Gamestatus);
+    }
+
+    [Fact]
+    public void Pause()
+    {
+        BattleScene s = Battle();
+        PlayerStatus p = s.player;
+        p.Pause();
+        Assert.Equal(Manager.Player_Status.Pause, s.manager.Gamestatus);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(p.pausemanu.activeSelf && p.graybg.activeSelf);
+        Assert.Empty(s.manager.ads.requests);
+        float time = Time.time;
+        Engine.Step(60);
+        Assert.Equal(time, Time.time);
+        p.Playgame();
+        Assert.Equal(Manager.Player_Status.Playing, s.manager.Gamestatus);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(p.pausemanu.activeSelf || p.graybg.activeSelf);
+        p.Pause();
+        Assert.Equal(new[] { "interstitial" }, s.manager.ads.requests);
+    }
+
+    [Fact]
+    public void BattleTutorial()
+    {
+        BattleScene s = Battle();
+        PlayerStatus p = s.player;
+        var tutorial = s.With<gameplaytutorial>("Tutorial");
+        tutorial.manager = s.monsters;
+        tutorial.tutorialLU = p.tutorialLU;
+        tutorial.tutorialL = p.tutorialL;
+        tutorial.tutorialLD = p.tutorialLD;
+        s.monsters.start = true;
+        Assert.True(StepUntil(() => Time.timeScale == 0, 60 * 5));
+        Assert.Equal(Manager.Player_Status.Pause, s.manager.Gamestatus);
+        Assert.True(p.tutorialL.activeSelf && p.tutorialLD.activeSelf);
+        Assert.Equal(1, ActiveIn("Shooter"));
+        p.Tutorialhide1();
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(Manager.Player_Status.Playing, s.manager.Gamestatus);
+        Assert.False(p.tutorialL.activeSelf || p.tutorialLD.activeSelf);
+        Assert.Equal("Tab here to switch hero.", p.chat.text);
+        s.monsters.wave = 3;
+        Engine.Step();
+        Assert.True(p.tutorialLU.activeSelf && Time.timeScale == 0);
+        p.Tutorialhide2();
+        Assert.True(p.bg3.activeSelf && !p.bg2.activeSelf && !p.tutorialLU.activeSelf);
+        s.monsters.wave = 5;
+        Engine.Step();
+        Assert.True(p.tutorialLU.activeSelf && Time.timeScale == 0);
+        p.Tutorialhide3();
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void TutorialStaysAwayOnceDone()
+    {
+        BattleScene s = Battle();
+        s.manager.tutorial = 10;
+        var tutorial = s.With<gameplaytutorial>("Tutorial");
+        tutorial.manager = s.monsters;
+        Engine.Step();
+        Assert.False(tutorial.gameObject.activeSelf);
+    }
+}
