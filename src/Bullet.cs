@@ -86,7 +86,7 @@ public class Bullet : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Outside the Game state nothing moves and Charge is frozen, so a charge survives a pause.
+        // Outside the Playing state nothing moves and Charge is frozen, so a charge survives a pause.
         if (Manager.instance.Gamestatus == Manager.Player_Status.Playing)
         {
             switch (Bullettype)
