@@ -81,6 +81,17 @@ public class StageTests : EngineTest
     }
 
     [Fact]
+    public void BubbleEntrySpawnsFromItsPoolAndNeedsNoKill()
+    {
+        BattleScene s = Battle(3);
+        s.monsters.start = true;
+        Assert.True(StepUntil(() => ActiveIn("Bubble") == 1, 60 * 5));
+        // The shooter before it counts; the bubble does not.
+        Assert.Equal(1, s.monsters.countmonsterwave);
+        Assert.Equal(2, ObjectPool.instance.Bubblepools.Single(o => o.activeSelf).GetComponent<Scriptmon>().Level);
+    }
+
+    [Fact]
     public void BossWaveRunsUntilTheBossDies()
     {
         BattleScene s = Battle(6);
