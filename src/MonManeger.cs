@@ -482,11 +482,10 @@ public class MonManeger : MonoBehaviour {
                     monster += 1;
                 }
             }
-                // && binds tighter than ||, so this waits until kills pass 80% of spawns minus
-                // one, and on the last wave until every counted spawn is dead. With 10 spawns the
-                // threshold is 7, so the wave moves on at 8 kills; on the last wave it needs all
-                // 10.
-                while (countkill <= countmonsterwave*0.8f - 1 || countkill < countmonsterwave && wave >= wavedata.basewave.Count - 1)
+                // Waits until kills pass 80% of spawns minus one: with 10 spawns the threshold is
+                // 7, so the wave moves on at 8 kills. On the last wave the stragglers are then
+                // cleared.
+                while (countkill <= countmonsterwave*0.8f - 1)
                 {
                     yield return new WaitForSeconds(0.5f);
                 }

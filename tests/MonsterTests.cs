@@ -223,18 +223,24 @@ public class MonsterTests : EngineTest
     public void ClearTheField()
     {
         BattleScene s = Battle();
-        Scriptmon a = Spawn("Shooter", 1, 5, -2.5f), b = Spawn("Flyhight", 8, 0, 0);
+        MonManeger m = s.monsters;
+        m.wave = s.waves.basewave.Count - 1;
+        m.start = true;
+        Assert.True(StepUntil(() => m.countmonsterwave == 3, 60 * 8));
+        Scriptmon[] live = ObjectPool.instance.ObjectPools.Values.SelectMany(l => l).Where(o => o.activeSelf).Select(o => o.GetComponent<Scriptmon>()).Where(o => o != null).ToArray();
+        // Two kills pass the last wave's threshold of 3 * 0.8 - 1; the third monster is left.
+        live[0].Removemon();
+        live[1].Removemon();
         GameObject coin = ObjectPool.instance.getPoolObject("Gold", 11);
         coin.transform.position = new Vector3(2, -3, 0);
         coin.SetActive(true);
-        Engine.Step();
-        s.monsters.clearmon.SetActive(true);
+        Assert.True(StepUntil(() => m.clearmon.activeSelf, 60 * 2));
         Engine.Step(2);
-        Assert.True(a.Dead && b.Dead);
-        Assert.Equal(2, s.monsters.countkill);
+        Assert.True(live[2].Dead);
+        Assert.Equal(3, s.player.moncount);
         Assert.True(coin.GetComponent<Gold>().shot);
-        Assert.True(s.monsters.clearmon.activeSelf);
         Engine.Step(60);
-        Assert.False(s.monsters.clearmon.activeSelf);
+        Assert.False(m.clearmon.activeSelf);
+        Assert.True(StepUntil(() => s.result.end.activeSelf, 60 * 20));
     }
 }
