@@ -156,7 +156,7 @@ public class BattleScene
         g.weaponTransform = g.startP = gun.transform;
 
         waves.startgame = loading;
-        waves.jsontext = Enumerable.Range(0, 7).Select(i => Data("level" + i + ".json")).ToArray();
+        waves.jsontext = Enumerable.Range(0, 35).Select(i => Data("level" + i + ".json")).ToArray();
         loading.pool = s.pool;
         loading.monsterspawn = s.monsters;
         loading.loadscene = s.Go("Loading overlay");
@@ -209,6 +209,23 @@ public class BattleScene
             // Endless waves also draw these slots; ground monsters stand in for them all.
             Inspector(s.Monster<Goblin>("Slot " + slot, slot, 1f, ground), 40, 3, 2, 0.5f);
         }
+        // Slots 22-37 hold the "2" and "3" forms, each of its first form's kind; 38-40 the towers.
+        string[] kinds = { "Shooter", "Shooterrun", "Bomber", "Speeder", "Tanker", "Flyhight", "Flyswing", "Jumper" };
+        for (int slot = 22; slot <= 40; slot++)
+        {
+            int tier = slot < 30 ? 2 : 3;
+            string kind = slot < 38 ? kinds[(slot - 22) % 8] : "Tower";
+            string name = slot < 38 ? kind + tier : kind + (slot - 36);
+            Scriptmon mon = kind == "Shooterrun" ? s.Monster<Faroah>(name, slot, 0.8f, ground)
+                : kind == "Flyhight" ? s.Monster<Flydino>(name, slot, 0.7f, sky)
+                : kind == "Flyswing" ? s.Monster<Flydino2>(name, slot, 0.7f, sky)
+                : s.Monster<Goblin>(name, slot, kind == "Shooter" ? 4.5f : 1f, ground);
+            Inspector(mon, 20 + 20 * tier, 1 + tier, tier, 0.5f);
+            if (kind == "Shooter")
+            {
+                mon.gameObject.AddComponent<MonsterBullet>();
+            }
+        }
         var coin = s.Item<Gold>("Gold", 11, 10);
         coin.GoldText = s.With<Text>("Gold counter");
         coin.Goldamount = 3;
@@ -232,7 +249,7 @@ public class BattleScene
             s.Boss<Faroah>("Stuner", 1.5f, ground),
         };
         s.boss[0].AddComponent<MonsterBullet>();
-        foreach (MonsterBullet gunner in new[] { pl.prefabObj[1], s.boss[0] }.Select(o => o.GetComponent<MonsterBullet>()))
+        foreach (MonsterBullet gunner in pl.prefabObj.Concat(s.boss).Where(o => o != null).Select(o => o.GetComponent<MonsterBullet>()).Where(b => b != null))
         {
             gunner.MonPos = gunner.transform;
             gunner.HeroPos = s.tank.transform;
@@ -267,6 +284,7 @@ public class BattleScene
 
         s.root.SetActive(true);
         s.manager.Levelchoose = level;
+        s.manager.Mapnow = level / 7;
         s.manager.Endless = endless;
         return s;
     }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -23,6 +24,63 @@ public class StageTests : EngineTest
         Assert.False(s.loading.loadscene.activeSelf);
         Assert.False(s.loading.gameObject.activeSelf);
         Assert.True(StepUntil(() => ActiveIn("Shooter") > 0, 60 * 3));
+    }
+
+    // Each later map's levels spawn every entry they name, and its seventh level ends in a boss.
+    [Fact]
+    public void LaterMapsSpawnEveryEntryTheyName()
+    {
+        var names = new HashSet<string>();
+        for (int level = 7; level < 35; level++)
+        {
+            Engine.Reset();
+            BattleScene s = Battle(level);
+            MonManeger m = s.monsters;
+            foreach (Basewave wave in s.waves.basewave)
+            {
+                List<Monsternode> entries = wave is Monsterwave mw ? mw.monster : wave is Treasurewave tw ? tw.monster : ((Bosswave)wave).monster;
+                for (int i = 0; i < entries.Count; i++)
+                {
+                    if (entries[i].name == "Time")
+                    {
+                        continue;
+                    }
+                    names.Add(entries[i].name);
+                    if (wave is Monsterwave monsterwave)
+                    {
+                        m.checkmonster(entries[i].name, i, monsterwave);
+                    }
+                    else if (wave is Treasurewave treasurewave)
+                    {
+                        m.checktreasure(entries[i].name, i, treasurewave);
+                    }
+                    else
+                    {
+                        m.checksummon(entries[i].name, i, (Bosswave)wave);
+                    }
+                    Assert.True(m.monsterclone.activeSelf, entries[i].name);
+                }
+            }
+            Assert.Equal(level % 7 == 6, s.waves.basewave.Last() is Bosswave);
+            if (s.waves.basewave.Last() is Bosswave boss)
+            {
+                m.checkboss(boss.bossname, boss);
+                Assert.Contains(s.boss, b => b.activeSelf);
+            }
+        }
+        Assert.Subset(names, new HashSet<string> { "Boomber", "Speeder", "Tanker", "Jumper", "Tower", "Trap", "Treasure", "Hostage", "Tower4", "Jumper3" });
+    }
+
+    [Fact]
+    public void AMapsLastLevelEndsWithItsOwnTuneAndTheOnceOnlyAd()
+    {
+        BattleScene s = Battle(13);
+        Finish(s, 80);
+        Manager m = s.manager;
+        Assert.Equal(3, m.star[13]);
+        Assert.Same(m.BGMclip[6], m.BGMaudio.clip);
+        s.result.end.AddComponent<Gamesceneadscontrol>().showads();
+        Assert.Equal(new[] { "once" }, m.ads.requests);
     }
 
     [Fact]
