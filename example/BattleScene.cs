@@ -22,7 +22,9 @@ public class BattleScene
     public Wavestagedata waves;
     public Camera camera;
     public EffectManager effects;
-    public GameObject[] boss;
+    public GameObject[] boss, wheels;
+    public gameplaytutorial tutorial;
+    int prompts;
 
     public static TextAsset Data(string name) => new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", name)));
 
@@ -64,6 +66,16 @@ public class BattleScene
         s.tank = s.Go("Tank", -6.5f, -2f);
         s.tank.tag = "Tank";
         s.tank.AddComponent<CircleCollider2D>().radius = 1.5f;
+        s.wheels = new[] { s.Go("Wheel 0", -1, -1, s.tank), s.Go("Wheel 1", 1, -1, s.tank) };
+        foreach (GameObject wheel in s.wheels)
+        {
+            wheel.AddComponent<Animator>();
+            wheel.AddComponent<Wheelcontroler>().Bg = s.bg;
+            wheel.AddComponent<Wheelsprint>().Bg = s.bg;
+        }
+        s.bg.FeverText = Hidden(s.Go("Fever text"));
+        s.bg.FeverText.transform.localScale = new Vector3(1.9f, 1.9f, 1);
+        s.bg.FeverText.AddComponent<FeverTextScript>();
         GameObject gun = s.Go("GunPos", -5.5f, -1.5f);
         GameObject ground = s.Go("Ground spawn", 10f, -2.5f);
         GameObject sky = s.Go("Sky spawn", 10f, 3f);
@@ -90,10 +102,12 @@ public class BattleScene
         change.SubChar = s.Go("Sub char");
         change.SubChar.AddComponent<SpriteRenderer>();
 
+        // The battle tutorial holds its prompt panels, so they hide with it once it is done.
         PlayerStatus p = s.player;
-        p.tutorialLU = s.Go("Tutorial LU");
-        p.tutorialL = s.Go("Tutorial L");
-        p.tutorialLD = s.Go("Tutorial LD");
+        s.tutorial = s.With<gameplaytutorial>("Battle tutorial");
+        p.tutorialLU = s.tutorial.tutorialLU = s.Go("Tutorial LU", 0, 0, s.tutorial.gameObject);
+        p.tutorialL = s.tutorial.tutorialL = s.Go("Tutorial L", 0, 0, s.tutorial.gameObject);
+        p.tutorialLD = s.tutorial.tutorialLD = s.Go("Tutorial LD", 0, 0, s.tutorial.gameObject);
         p.bg2 = s.Go("bg2");
         p.bt2 = s.Go("bt2");
         p.bg3 = s.Go("bg3");
@@ -263,6 +277,7 @@ public class BattleScene
         m.clearmon.AddComponent<CircleCollider2D>().radius = 20f;
         m.clearmon.AddComponent<Clearmonster>();
         m.Boss = s.boss;
+        s.tutorial.manager = m;
 
         var json = s.With<Jsonmonster>("Monster data");
         json.jsontext = Data("monster.json");
@@ -388,6 +403,11 @@ public class BattleScene
         int frames = 0;
         while (!result.end.activeSelf && frames < maxFrames)
         {
+            // Closes each battle tutorial prompt as a player would, in turn.
+            if (Time.timeScale == 0 && player.tutorialLD.activeInHierarchy)
+            {
+                new Action[] { player.Tutorialhide1, player.Tutorialhide2, player.Tutorialhide3 }[prompts++]();
+            }
             Aim();
             Engine.Step();
             frames++;

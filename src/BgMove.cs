@@ -15,6 +15,10 @@ public class BgMove : MonoBehaviour
     /// Width of one background tile; it wraps back by this much once it has scrolled that far.
     /// </summary>
     public float width = 20f;
+    /// <summary>
+    /// The fever label, shown while fever lasts.
+    /// </summary>
+    public GameObject FeverText;
     float stoptime, fevertime, startx;
 
     void Start()
@@ -45,11 +49,13 @@ public class BgMove : MonoBehaviour
         // Fever lasts 10 seconds from when it starts.
         if (onfever)
         {
+            FeverText.SetActive(true);
             fevertime += Time.deltaTime;
             if (fevertime >= 10f)
             {
                 onfever = false;
                 fevertime = 0;
+                FeverText.SetActive(false);
             }
         }
     }

@@ -147,8 +147,12 @@ public class MonsterTests : EngineTest
         Assert.True(s.bg.onfever);
         Assert.Contains(ObjectPool.instance.Textpools, t => t.activeSelf && t.GetComponent<ShowDamage>().textDamage.text == "Fever Time!!");
         Assert.Equal(2, ActiveIn("Gold"));
-        Engine.Step(60 * 10 + 2);
+        Engine.Step(2);
+        Assert.True(s.bg.FeverText.activeSelf);
+        Assert.True(s.bg.FeverText.transform.localScale.x < 1.9f);
+        Engine.Step(60 * 10);
         Assert.False(s.bg.onfever);
+        Assert.False(s.bg.FeverText.activeSelf);
     }
 
     [Fact]

@@ -23,10 +23,7 @@ public class SceneryTests : EngineTest
         Assert.False(blast.activeSelf);
         Assert.False(s.effects.Frost);
 
-        var wheel = s.Go("Wheel");
-        wheel.AddComponent<Animator>();
-        wheel.AddComponent<Wheelcontroler>().Bg = s.bg;
-        wheel.AddComponent<Wheelsprint>().Bg = s.bg;
+        GameObject wheel = s.wheels[0];
         float x = s.bg.transform.position.x;
         Engine.Step(60);
         Assert.Equal(x - 1, s.bg.transform.position.x, 2);

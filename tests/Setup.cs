@@ -26,10 +26,12 @@ public abstract class EngineTest : IDisposable
         }
     }
 
-    // The battle scene after its first frame, when every Start has run.
+    // The battle scene after its first frame, when every Start has run, for a player past the
+    // battle tutorial, whose prompts would pause the battle.
     protected static BattleScene Battle(int level = 0, bool endless = false)
     {
         BattleScene s = BattleScene.Build(level, endless);
+        s.manager.tutorial = 10;
         Engine.Step();
         return s;
     }

@@ -10,6 +10,7 @@ public class ShopTests : EngineTest
     {
         Application.loadedLevel = 2;
         BattleScene s = BattleScene.Build(0, false);
+        s.manager.tutorial = 10;
         s.player.choose = Enumerable.Range(0, 9).Select(i => new HeroStatus()).ToList();
         s.player.Btn = Enumerable.Range(0, 9).Select(i => s.Go("Hero button " + i)).ToArray();
         foreach (GameObject b in s.player.Btn)

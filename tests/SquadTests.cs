@@ -110,18 +110,23 @@ public class SquadTests : EngineTest
         Assert.Equal(new[] { "interstitial" }, s.manager.ads.requests);
     }
 
+    // Aims and fires until the battle pauses, at most `frames` frames; gives whether it paused.
+    static bool FightUntilPaused(BattleScene s, int frames)
+    {
+        for (int i = 0; i < frames && Time.timeScale > 0; i++)
+        {
+            s.Aim();
+            Engine.Step();
+        }
+        return Time.timeScale == 0;
+    }
+
     [Fact]
     public void BattleTutorial()
     {
-        BattleScene s = Battle();
+        BattleScene s = BattleScene.Build(0, false);
         PlayerStatus p = s.player;
-        var tutorial = s.With<gameplaytutorial>("Tutorial");
-        tutorial.manager = s.monsters;
-        tutorial.tutorialLU = p.tutorialLU;
-        tutorial.tutorialL = p.tutorialL;
-        tutorial.tutorialLD = p.tutorialLD;
-        s.monsters.start = true;
-        Assert.True(StepUntil(() => Time.timeScale == 0, 60 * 5));
+        Assert.True(FightUntilPaused(s, 60 * 20));
         Assert.Equal(Manager.Player_Status.Pause, s.manager.Gamestatus);
         Assert.True(p.tutorialL.activeSelf && p.tutorialLD.activeSelf);
         Assert.Equal(1, ActiveIn("Shooter"));
@@ -130,26 +135,30 @@ public class SquadTests : EngineTest
         Assert.Equal(Manager.Player_Status.Playing, s.manager.Gamestatus);
         Assert.False(p.tutorialL.activeSelf || p.tutorialLD.activeSelf);
         Assert.Equal("Tab here to switch hero.", p.chat.text);
-        s.monsters.wave = 3;
-        Engine.Step();
-        Assert.True(p.tutorialLU.activeSelf && Time.timeScale == 0);
+        Assert.True(FightUntilPaused(s, 60 * 60));
+        Assert.Equal(3, s.monsters.wave);
+        Assert.True(p.tutorialLU.activeSelf);
         p.Tutorialhide2();
         Assert.True(p.bg3.activeSelf && !p.bg2.activeSelf && !p.tutorialLU.activeSelf);
-        s.monsters.wave = 5;
-        Engine.Step();
-        Assert.True(p.tutorialLU.activeSelf && Time.timeScale == 0);
+        Assert.True(FightUntilPaused(s, 60 * 60));
+        Assert.Equal(5, s.monsters.wave);
+        Assert.True(p.tutorialLU.activeSelf);
         p.Tutorialhide3();
         Assert.Equal(1f, Time.timeScale);
+        s.Play(60 * 60);
+        Assert.True(s.result.end.activeSelf);
+        Assert.Equal(11, s.manager.tutorial);
     }
 
     [Fact]
     public void TutorialStaysAwayOnceDone()
     {
         BattleScene s = Battle();
-        s.manager.tutorial = 10;
-        var tutorial = s.With<gameplaytutorial>("Tutorial");
-        tutorial.manager = s.monsters;
+        Assert.False(s.tutorial.gameObject.activeSelf);
+        s.monsters.start = true;
+        Assert.True(StepUntil(() => ActiveIn("Shooter") > 0, 60 * 3));
         Engine.Step();
-        Assert.False(tutorial.gameObject.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(s.player.tutorialLD.activeInHierarchy);
     }
 }

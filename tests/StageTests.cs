@@ -96,8 +96,8 @@ public class StageTests : EngineTest
         Assert.Equal(1, first.GetComponent<Scriptmon>().Level);
         int frames = s.Play(60 * 120);
         Assert.True(s.result.end.activeSelf, "the result panel shows after " + frames + " frames");
-        Assert.Equal(3, s.monsters.wave);
-        Assert.Equal(6, s.player.moncount);
+        Assert.Equal(6, s.monsters.wave);
+        Assert.Equal(12, s.player.moncount);
         Assert.Equal(Manager.Player_Status.Result, s.manager.Gamestatus);
     }
 
@@ -219,7 +219,6 @@ public class StageTests : EngineTest
         Assert.Equal(22, m.diamond);
         Assert.Equal(3, m.star[0]);
         Assert.Equal(1, m.Levelclear);
-        Assert.Equal(11, m.tutorial);
         Assert.Equal(3, m.waverank);
         Assert.Equal(1030, PlayerPrefs.GetInt("money"));
         Assert.Equal(new[] { "30", "2", "10" }, s.result.score.Select(t => t.text));
