@@ -188,7 +188,10 @@ public class BattleScene
         bullet.MainHPMP = h;
         bullet.Effectuse = s.effects;
         bullet.camera = s.camera;
-        bullet.startpoint = bullet.startpoint2 = bullet.startpoint3 = gun.transform;
+        // The cannon's three rays start across the beam: the gun point, a little above and below.
+        bullet.startpoint = gun.transform;
+        bullet.startpoint2 = s.Go("Ray point above", 0, 1, gun).transform;
+        bullet.startpoint3 = s.Go("Ray point below", 0, -1, gun).transform;
         bullet.RayStart = s.Go("Ray start", 0, 0, bullet.gameObject);
         bullet.RayLength = s.Go("Ray length", 0, 0, bullet.gameObject);
         bullet.BigRayStart = s.Go("Big ray start", 0, 0, bullet.gameObject);
@@ -373,6 +376,15 @@ public class BattleScene
         mon.Bg = bg;
         mon.MonsterShotManager = monsters.gameObject;
         return mon;
+    }
+
+    // The hero buttons' click for slot n, in the order HPManager's own switch uses.
+    public void HeroButton(int n)
+    {
+        squad.Rayreset();
+        squad.Getnum(n);
+        squad.Gameplay.change(n);
+        new Action[] { player.Setchar1, player.Setchar2, player.Setchar3 }[n]();
     }
 
     // Holds fire at the nearest living monster, or a grounded pickup, right of the left quarter.

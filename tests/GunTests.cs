@@ -149,6 +149,23 @@ public class GunTests : EngineTest
     }
 
     [Fact]
+    public void CannonRaysRunAcrossTheBeam()
+    {
+        BattleScene s = Battle();
+        Arm(s, Manager.Bullet_Type.Cannon);
+        s.bg.Bossfight = true;
+        Press(s, 4, -1.5f);
+        Engine.Step(95);
+        // One monster on the beam's centre line, one a ray above it and one a ray below.
+        Scriptmon[] mons = { Spawn("Shooterrun", 4, 4, -1.5f), Spawn("Shooterrun", 4, 4, -0.5f), Spawn("Shooterrun", 4, 4, -2.5f) };
+        Input.mouseButtonHeld = false;
+        Engine.Step(2);
+        float lost = mons[0].MHP - mons[0].HP;
+        Assert.True(lost > 0);
+        Assert.All(mons, m => Assert.Equal(lost, m.MHP - m.HP));
+    }
+
+    [Fact]
     public void NoFiringOutOfMpInTheLeftQuarterOrWhileStunned()
     {
         BattleScene s = Battle();
@@ -175,24 +192,29 @@ public class GunTests : EngineTest
     public void SwitchHeroInBattle()
     {
         BattleScene s = BattleScene.Build(0, false);
-        s.manager.Charidset = new[] { 0, 1, 8 };
+        s.manager.Charidset = new[] { 0, 6, 8 };
         Engine.Step();
-        s.player.Setchar2();
-        Assert.Equal(Manager.Bullet_Type.Laser, s.guns.bullettype);
-        Assert.Equal(8f, s.guns.getdam);
-        Assert.Equal(5f, s.guns.Pirece);
-        Assert.Equal(60f, s.guns.cooldownB);
+        var c = s.player.choose;
+        s.HeroButton(1);
+        Assert.Equal(1, s.squad.num);
+        Assert.Equal(Manager.Bullet_Type.Missile, s.guns.bullettype);
         Assert.Equal(1, s.player.now);
-        Assert.True(s.player.Tip.activeSelf);
-        Engine.Step(60 * 3 + 5);
         Assert.False(s.player.Tip.activeSelf);
-        s.player.Setchar3();
+        // The missile hero's MP pays for the shots while the first hero's recharges.
+        c[0].PlayerMp = 5;
+        Press(s, 6, 0);
+        Engine.Step(60);
+        Assert.True(c[1].PlayerMp < 9.5f);
+        Assert.Equal(6.2f, c[0].PlayerMp, 2);
+        Input.mouseButtonHeld = false;
+        s.HeroButton(2);
         Assert.Equal(Manager.Bullet_Type.Cannon, s.guns.bullettype);
         Assert.True(s.player.Tip.activeSelf);
         Engine.Step(60 * 3 + 5);
-        s.player.Setchar1();
+        Assert.False(s.player.Tip.activeSelf);
+        s.HeroButton(0);
+        Assert.Equal(0, s.squad.num);
         Assert.Equal(Manager.Bullet_Type.Normal, s.guns.bullettype);
         Assert.Equal(0.3f, s.guns.cooldownB);
-        Assert.False(s.player.Tip.activeSelf);
     }
 }
