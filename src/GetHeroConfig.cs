@@ -24,13 +24,13 @@ public class GetHeroConfig : MonoBehaviour {
         {//json 파일에서 히어로 정보들 읽어오기.
             Manager.instance.hero[i].HeroName = jsondata["hero"][i]["name"];
             // Only the first status entry is used, and hp fills both current and maximum health.
-            Manager.instance.hero[i].PlayerHp = float.Parse(jsondata["hero"][i]["status"][0]["hp"]);
-            Manager.instance.hero[i].PlayerMaxHp = float.Parse(jsondata["hero"][i]["status"][0]["hp"]);
-            Manager.instance.hero[i].PlayerAtk = float.Parse(jsondata["hero"][i]["status"][0]["attack"]);
+            Manager.instance.hero[i].PlayerHp = float.Parse(jsondata["hero"][i]["status"][0]["hp"], System.Globalization.CultureInfo.InvariantCulture);
+            Manager.instance.hero[i].PlayerMaxHp = float.Parse(jsondata["hero"][i]["status"][0]["hp"], System.Globalization.CultureInfo.InvariantCulture);
+            Manager.instance.hero[i].PlayerAtk = float.Parse(jsondata["hero"][i]["status"][0]["attack"], System.Globalization.CultureInfo.InvariantCulture);
             // The key is spelled "pirece" in the data, and it must match the JSON.
-            Manager.instance.hero[i].Piercing =  float.Parse(jsondata["hero"][i]["status"][0]["pirece"]);
-            Manager.instance.hero[i].BulletUse  = float.Parse(jsondata["hero"][i]["status"][0]["bulletuse"]);
-            Manager.instance.hero[i].cooldown = float.Parse(jsondata["hero"][i]["status"][0]["cooldown"]);
+            Manager.instance.hero[i].Piercing =  float.Parse(jsondata["hero"][i]["status"][0]["pirece"], System.Globalization.CultureInfo.InvariantCulture);
+            Manager.instance.hero[i].BulletUse  = float.Parse(jsondata["hero"][i]["status"][0]["bulletuse"], System.Globalization.CultureInfo.InvariantCulture);
+            Manager.instance.hero[i].cooldown = float.Parse(jsondata["hero"][i]["status"][0]["cooldown"], System.Globalization.CultureInfo.InvariantCulture);
         }
         // Parse throws if a key is missing, which stops the rest of Start.
         Manager.instance.money = int.Parse(jsonconfigdata["gold"]); //세이브 파일에서 현재 재화 몇인지 불러오기. 처음 시작시 저장된 파일없으면 config.json에서 읽어옴

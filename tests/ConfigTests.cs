@@ -6,6 +6,7 @@ public class ConfigTests : EngineTest
     [Fact]
     public void StartUpConfig()
     {
+        CommaDecimals();
         Manager m = Battle().manager;
         Assert.Equal("Cannon", m.hero[8].HeroName);
         Assert.Equal(150f, m.hero[8].PlayerHp);

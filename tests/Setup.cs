@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -19,6 +20,7 @@ public abstract class EngineTest : IDisposable
 
     public void Dispose()
     {
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Engine.Reset();
         if (Directory.Exists(Application.persistentDataPath))
         {
@@ -34,6 +36,15 @@ public abstract class EngineTest : IDisposable
         s.manager.tutorial = 10;
         Engine.Step();
         return s;
+    }
+
+    // A device whose locale writes decimals with a comma and groups digits with a dot.
+    protected static void CommaDecimals()
+    {
+        var culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        culture.NumberFormat.NumberDecimalSeparator = ",";
+        culture.NumberFormat.NumberGroupSeparator = ".";
+        CultureInfo.CurrentCulture = culture;
     }
 
     protected static Text Label(BattleScene s) => s.With<Text>("Label");

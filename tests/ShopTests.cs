@@ -49,6 +49,7 @@ public class ShopTests : EngineTest
     [Fact]
     public void BuyAndUpgradeAHero()
     {
+        CommaDecimals();
         var (s, panel, buy) = Shop();
         Manager m = s.manager;
         s.player.Setchar3();
