@@ -54,6 +54,7 @@ public class Bullet : MonoBehaviour
         cannondelay = false;
         atkdelay = false;
         Lockon = null;
+        distanceGet = 1000f;
 
         // Laser and Cannon stay alive while the button is held and set their own 9 second timer
         // when they fire. Every other kind vanishes 2 seconds after it appears, even if it never
@@ -107,7 +108,7 @@ public class Bullet : MonoBehaviour
                     break;
                 case Manager.Bullet_Type.Fire:
                     this.transform.Translate(Vector3.right * Time.deltaTime * 10);
-                    if (this.transform.rotation.z > -90)
+                    if (Mathf.DeltaAngle(0, this.transform.eulerAngles.z) > -90)
                     {
                         // The bullet turns 0.8 degrees clockwise per frame, scaled by timeScale,
                         // so its path bends down toward the floor.
@@ -329,7 +330,7 @@ public class Bullet : MonoBehaviour
                         // only once.
                         this.gameObject.SetActive(false);
                     }
-                    if (this.transform.rotation.z > -90)
+                    if (Mathf.DeltaAngle(0, this.transform.eulerAngles.z) > -90)
                     {
                         // The shell tilts down 0.4 degrees per frame so it arcs to the floor.
                         this.transform.Rotate(new Vector3(0, 0, -0.4f));
@@ -454,7 +455,7 @@ public class Bullet : MonoBehaviour
                         Effectuse.UseEffect();
                         this.gameObject.SetActive(false);
                     }
-                    if (this.transform.rotation.z > -90)
+                    if (Mathf.DeltaAngle(0, this.transform.eulerAngles.z) > -90)
                     {
                         this.transform.Rotate(new Vector3(0, 0, -0.4f));
                     }
@@ -522,7 +523,7 @@ public class Bullet : MonoBehaviour
                             Status.GetComponent<PlayerStatus>().choose[MainHPMP.GetComponent<HPManager>().num].PlayerMp -= Status.GetComponent<PlayerStatus>().choose[MainHPMP.GetComponent<HPManager>().num].BulletUse;
                         }
                     }
-                    else if (Input.GetMouseButton(0) && Input.mousePosition.x > Screen.width * 0.25 && Charge <= 150 + CD)
+                    else if (Input.GetMouseButton(0) && Input.mousePosition.x > Screen.width * 0.25 && Charge > CD && Charge <= 150 + CD)
                     {
                         Vector2 Mouse_position = new Vector2(camera.ScreenToWorldPoint(Input.mousePosition).x, camera.ScreenToWorldPoint(Input.mousePosition).y);
                         Vector2 dir1 = Mouse_position - (Vector2)startpoint.position;
@@ -610,7 +611,8 @@ public class Bullet : MonoBehaviour
                     else
                     {
                         // On release, or when the pointer leaves the zone, a full or spent beam
-                        // ends. A partial charge drains instead.
+                        // ends. A partial charge drains instead, even if the button is pressed
+                        // again once it is down to zero.
                         if (Charge >= CD || Charge >= 150 + CD)
                         {
                             this.gameObject.SetActive(false);
@@ -671,7 +673,7 @@ public class Bullet : MonoBehaviour
                         {
                             this.transform.localScale = new Vector3(1, 1, 1);
                             BigRayStart.transform.localScale = new Vector3(35, 35, 1);
-                            BigRayLength.transform.localScale = new Vector3(-0.1f, BigRayLength.transform.position.y, BigRayLength.transform.position.z);
+                            BigRayLength.transform.localScale = new Vector3(-0.1f, BigRayLength.transform.localScale.y, BigRayLength.transform.localScale.z);
                             BigRayLength.SetActive(true);
                             myAnim.SetBool("Full", true);
                             // CD+1 is the held-at-full state. The next branch only plays the hold
@@ -682,9 +684,10 @@ public class Bullet : MonoBehaviour
                         {
                             Charge = 0;
                             this.gameObject.SetActive(false);
-                            RayStart.SetActive(false);
-                            RayLength.SetActive(false);
+                            BigRayStart.SetActive(false);
+                            BigRayLength.SetActive(false);
                             BulletManager.busy = false;
+                            myAnim.SetBool("Full", false);
                         }
                     }
                     else if (Input.GetMouseButton(0) && Input.mousePosition.x > Screen.width * 0.25 && Charge > CD && Charge < CD + 2)
@@ -694,9 +697,10 @@ public class Bullet : MonoBehaviour
                         {
                             Charge = 0;
                             this.gameObject.SetActive(false);
-                            RayStart.SetActive(false);
-                            RayLength.SetActive(false);
+                            BigRayStart.SetActive(false);
+                            BigRayLength.SetActive(false);
                             BulletManager.busy = false;
+                            myAnim.SetBool("Full", false);
                         }
                     }
                     else if (Input.mousePosition.x > Screen.width * 0.25 && Charge == (int)CD + 1)
@@ -720,9 +724,10 @@ public class Bullet : MonoBehaviour
                         {
                             Charge = 0;
                             this.gameObject.SetActive(false);
-                            RayStart.SetActive(false);
-                            RayLength.SetActive(false);
+                            BigRayStart.SetActive(false);
+                            BigRayLength.SetActive(false);
                             BulletManager.busy = false;
+                            myAnim.SetBool("Full", false);
                         }
                     }
                     else if (Input.mousePosition.x > Screen.width * 0.25 && Charge <= 100 + CD && Charge >= (int)CD + 2)
@@ -1182,7 +1187,7 @@ public class Bullet : MonoBehaviour
         }
     }
 
-    private void OnTriggerExit()
+    private void OnTriggerExit2D(Collider2D other)
     {
         if (Bullettype == Manager.Bullet_Type.Laser)
         {

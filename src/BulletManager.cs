@@ -42,11 +42,13 @@ public class BulletManager : MonoBehaviour
         {
             weaponTransform.rotation = Quaternion.Euler(0, 0, ang);
             Tag.transform.position = origin;
-            if (Input.GetMouseButtonDown(0))
+            // The held state, not the press or release of a frame, since a frame may run no
+            // fixed step or several.
+            if (Input.GetMouseButton(0))
             {
                 Tag.SetActive(true);
             }
-            else if (Input.GetMouseButtonUp(0))
+            else
             {
                 Tag.SetActive(false);
             }

@@ -65,6 +65,23 @@ public class GunTests : EngineTest
         Input.mouseButtonHeld = false;
         Assert.True(StepUntil(() => mon.HP < mon.MHP, 180));
         Assert.Equal(40f - 25f, mon.HP);
+
+        // Every missile in the pool locks on a monster near the gun, then one is reused, fired
+        // upward, for a monster farther off.
+        mon.gameObject.SetActive(false);
+        Scriptmon near = Target(s, 0);
+        near.HP = 100000;
+        near.speed = near.startspeed = 0;
+        Press(s, 0, -2.5f);
+        Assert.True(StepUntil(() => ObjectPool.instance.pools.All(b => b.GetComponent<Bullet>().distanceGet < 6), 60 * 20));
+        Input.mouseButtonHeld = false;
+        near.gameObject.SetActive(false);
+        Assert.True(StepUntil(() => ActiveIn("Bullet") == 0, 180));
+        Scriptmon far = Target(s, 7);
+        Press(s, -4, 5);
+        Engine.Step();
+        Input.mouseButtonHeld = false;
+        Assert.True(StepUntil(() => far.HP < far.MHP, 180));
     }
 
     [Fact]
@@ -212,7 +229,16 @@ public class GunTests : EngineTest
         Assert.True(s.player.Tip.activeSelf);
         Engine.Step(60 * 3 + 5);
         Assert.False(s.player.Tip.activeSelf);
+        // Switching away from a cannon held at full ends its ball, beam and full state.
+        Press(s, 6, 0);
+        Engine.Step(95);
+        Bullet beam = ObjectPool.instance.ObjectPools["Bullet"].Single(o => o.activeSelf).GetComponent<Bullet>();
+        Assert.True(beam.myAnim.GetBool("Full"));
         s.HeroButton(0);
+        Engine.Step();
+        Input.mouseButtonHeld = false;
+        Assert.False(beam.gameObject.activeSelf || beam.BigRayStart.activeSelf || beam.BigRayLength.activeSelf);
+        Assert.False(beam.myAnim.GetBool("Full"));
         Assert.Equal(0, s.squad.num);
         Assert.Equal(Manager.Bullet_Type.Normal, s.guns.bullettype);
         Assert.Equal(0.3f, s.guns.cooldownB);

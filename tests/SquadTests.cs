@@ -94,15 +94,22 @@ public class SquadTests : EngineTest
     {
         BattleScene s = Battle();
         PlayerStatus p = s.player;
+        Press(s, 5, 0);
+        Engine.Step();
+        Assert.True(s.guns.Tag.activeSelf);
         p.Pause();
         Assert.Equal(Manager.Player_Status.Pause, s.manager.Gamestatus);
         Assert.Equal(0f, Time.timeScale);
         Assert.True(p.pausemanu.activeSelf && p.graybg.activeSelf);
         Assert.Empty(s.manager.ads.requests);
         float time = Time.time;
+        // The button is let go while paused, on frames with no fixed step.
+        Input.mouseButtonHeld = false;
         Engine.Step(60);
         Assert.Equal(time, Time.time);
         p.Playgame();
+        Engine.Step();
+        Assert.False(s.guns.Tag.activeSelf);
         Assert.Equal(Manager.Player_Status.Playing, s.manager.Gamestatus);
         Assert.Equal(1f, Time.timeScale);
         Assert.False(p.pausemanu.activeSelf || p.graybg.activeSelf);

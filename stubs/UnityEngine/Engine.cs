@@ -72,6 +72,7 @@ namespace UnityEngine
             objects.Clear();
             behaviours.Clear();
             colliders.Clear();
+            touching.Clear();
             routines.Clear();
             invokes.Clear();
             time = 0;
@@ -120,7 +121,10 @@ namespace UnityEngine
             }
         }
 
-        // Every overlapping pair of enabled colliders on active objects hears of the other.
+        static HashSet<(CircleCollider2D, CircleCollider2D)> touching = new HashSet<(CircleCollider2D, CircleCollider2D)>();
+
+        // Every overlapping pair of enabled colliders on active objects hears of the other, and a
+        // pair that overlapped on the last step and no longer does hears that it has parted.
         static void Triggers()
         {
             var live = colliders.Where(c => c.enabled && c.gameObject.activeInHierarchy).ToArray();
@@ -137,22 +141,28 @@ namespace UnityEngine
             }
             foreach (var (a, b) in pairs)
             {
-                Trigger(a, b);
-                Trigger(b, a);
+                Trigger(a, b, "OnTriggerStay2D");
+                Trigger(b, a, "OnTriggerStay2D");
             }
+            foreach (var (a, b) in touching.Except(pairs).ToArray())
+            {
+                Trigger(a, b, "OnTriggerExit2D");
+                Trigger(b, a, "OnTriggerExit2D");
+            }
+            touching = new HashSet<(CircleCollider2D, CircleCollider2D)>(pairs);
         }
 
-        static void Trigger(CircleCollider2D self, CircleCollider2D other)
+        static void Trigger(CircleCollider2D self, CircleCollider2D other, string message)
         {
             foreach (Component c in self.gameObject.components.ToArray())
             {
-                if (!(self.enabled && other.enabled && self.gameObject.activeInHierarchy && other.gameObject.activeInHierarchy))
+                if (!(self.gameObject.activeInHierarchy && (message == "OnTriggerExit2D" || self.enabled && other.enabled && other.gameObject.activeInHierarchy)))
                 {
                     return;
                 }
-                if (c is MonoBehaviour mb && mb.enabled && mb.Send<Action<Collider2D>>("OnTriggerStay2D") is Action<Collider2D> stay)
+                if (c is MonoBehaviour mb && mb.enabled && mb.Send<Action<Collider2D>>(message) is Action<Collider2D> call)
                 {
-                    Guard(() => stay(other));
+                    Guard(() => call(other));
                 }
             }
         }

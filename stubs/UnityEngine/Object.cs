@@ -243,6 +243,9 @@ namespace UnityEngine
             set => localRot = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value;
         }
 
+        // Each angle from 0 to 360. Everything in this 2D game turns about z alone, so x and y are 0.
+        public Vector3 eulerAngles => new Vector3(0, 0, (Mathf.Atan2(rotation.z, rotation.w) * 2 * Mathf.Rad2Deg + 360) % 360);
+
         internal Vector3 lossyScale => parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl);
 
         static Vector3 Inverse(Vector3 s) => new Vector3(s.x == 0 ? 0 : 1 / s.x, s.y == 0 ? 0 : 1 / s.y, s.z == 0 ? 0 : 1 / s.z);
