@@ -26,9 +26,12 @@ public class Goblin : Scriptmon
         }
 
         // Force the first model and material each spawn, so a reused goblin does not keep a look
-        // from its earlier life.
+        // from its earlier life. A sprite goblin has no materials to set.
         Model = Manager.Monster_Model.Model1;
-        planeRenderer.materials[0] = mats[0];
+        if (mats.Length > 0)
+        {
+            planeRenderer.material = mats[0];
+        }
 
         startspeed = speed;
         Burn = false;

@@ -311,7 +311,6 @@ public class MonManeger : MonoBehaviour {
                 // spawns are 1 s apart plus 0.1 to 0.25 s of jitter.
                 yield return new WaitForSeconds((delaywave / countuse) + Random.Range(0.1f, 0.25f));
                 countmonsterwave++;
-                monsterclone = new GameObject();
                 
                 switch (UnityEngine.Random.Range(0, monsterrandomtype))
                 {

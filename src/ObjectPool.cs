@@ -460,8 +460,7 @@ public class ObjectPool : MonoBehaviour
     /// </summary>
     public GameObject getPoolObject(string poolName, int index)
     {
-        // The cursor moves before the check. After growth resets it to 0, the next call tests slot
-        // 1.
+        // The cursor moves before the check.
         cnt[index]++;
         // On an empty pool amount is 0, so the cursor lands on 0 and the Count check below sends
         // the call to the growth branch.
@@ -477,9 +476,9 @@ public class ObjectPool : MonoBehaviour
         }
         else
         {
-            // New instances are not deactivated here, so they keep the prefab's active state.
-            // Unlike pooled ones, they are returned as soon as they are made.
+            // New instances are deactivated like the pooled ones, so the caller sets them up first.
             GameObject temp = Instantiate(prefabObj[index]);
+            temp.SetActive(false);
             if (poolName == "Text")
                 temp.transform.SetParent(this.TextpoolsObject.transform, false);
             else
@@ -488,9 +487,8 @@ public class ObjectPool : MonoBehaviour
             // Count, so indexing stays in range.
             ObjectPools[poolName].Add(temp);
             amount[index]++;
-            // The new item sits at the end of the list. The cursor reaches it again only after
-            // wrapping all the way round.
-            cnt[index] = 0;
+            // The new item sits at the end of the list. The cursor stays on the busy slot, so the
+            // next call moves on to the slot after it.
             return temp;
         }
     }

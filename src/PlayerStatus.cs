@@ -47,7 +47,8 @@ public class PlayerStatus : MonoBehaviour
 	void Start()
 	{
 		pausecount = 0; now = 0; moncount = 0; diamondget = 0; moneyget = 0;
-		// Outside scene 2, tutorial hints are hidden once the tutorial counter reaches 10 or more.
+		// Outside scene 2, the tutorial hints start hidden while the tutorial runs (counter below
+		// 10); gameplaytutorial shows each at its pause.
 		if((Application.loadedLevel != 2) && Manager.instance.tutorial < 10){
 			if (tutorialLU.activeSelf) {
 				tutorialLU.SetActive (false);

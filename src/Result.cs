@@ -149,7 +149,7 @@ public class Result : MonoBehaviour {
 			}else if(Step == 4){
 				// These thresholds match the star rules above, so the stars shown agree with the
 				// stars saved.
-				if(Perhp>0.01){
+				if(Perhp>0.001f){
 					starobj[0].SetActive(true);
 					Step = 5;
 				}else{

@@ -9,6 +9,7 @@ public class Wheelcontroler : MonoBehaviour {
 	void OnEnable(){
 		myAnim = gameObject.GetComponent<Animator>();
 		name = "Play";
+		myAnim.enabled = true;
 	}
 	
 	// Update is called once per frame

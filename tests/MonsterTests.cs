@@ -29,6 +29,25 @@ public class MonsterTests : EngineTest
         Assert.False(s.bg.crash2);
     }
 
+    [Fact]
+    public void GoblinsTakeTheirFirstLookAndStatsOnEverySpawn()
+    {
+        Battle();
+        GameObject spine = ObjectPool.instance.getPoolObject("Shooter", 1);
+        Scriptmon mon = spine.GetComponent<Scriptmon>();
+        // A material left from an earlier life.
+        mon.planeRenderer.materials = new[] { new Material() };
+        spine.SetActive(true);
+        Assert.Same(mon.mats[0], mon.planeRenderer.material);
+        // A goblin drawn as a sprite has no materials.
+        GameObject sprite = ObjectPool.instance.getPoolObject("Shooter", 1);
+        mon = sprite.GetComponent<Scriptmon>();
+        mon.mats = new Material[0];
+        sprite.AddComponent<SpriteRenderer>();
+        sprite.SetActive(true);
+        Assert.Equal(40f, mon.HP);
+    }
+
     // The stage's own waves stay away while one monster is watched.
     static BattleScene Quiet()
     {

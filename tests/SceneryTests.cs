@@ -137,5 +137,9 @@ public class SceneryTests : EngineTest
         Assert.Equal(4, pool.Heart.Count);
         Assert.Equal(4, pool.amount[13]);
         Assert.Same(pool.Heart[3], grown);
+        Assert.False(grown.activeSelf);
+        // The cursor moves on past the busy slot instead of growing the pool again.
+        Assert.Same(pool.Heart[2], pool.getPoolObject("Heart", 13));
+        Assert.Equal(4, pool.Heart.Count);
     }
 }

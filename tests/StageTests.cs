@@ -187,6 +187,8 @@ public class StageTests : EngineTest
         Assert.Equal(3, m.level);
         Assert.Equal(5, m.monstercount);
         Assert.Equal(0, m.treasurecount);
+        // Spawning leaves no empty object behind.
+        Assert.DoesNotContain(Engine.objects, o => o.name == "New Game Object");
         m.bosscount = 12;
         Assert.True(StepUntil(() => m.wave == 3, 60 * 20));
         Assert.True(StepUntil(() => s.boss.Any(b => b.activeSelf), 60 * 20));

@@ -96,7 +96,11 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public Material[] materials = new Material[0];
+        Material[] slots = new Material[0];
+
+        // As in Unity, materials reads and writes copies of the array, and material is the first.
+        public Material[] materials { get => (Material[])slots.Clone(); set => slots = (Material[])value.Clone(); }
+        public Material material { get => slots.Length > 0 ? slots[0] : null; set => slots = new[] { value }.Concat(slots.Skip(1)).ToArray(); }
     }
 
     public class SpriteRenderer : Renderer
