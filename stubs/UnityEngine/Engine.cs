@@ -18,6 +18,7 @@ namespace UnityEngine
         internal static readonly List<CircleCollider2D> colliders = new List<CircleCollider2D>();
         internal static readonly List<Coroutine> routines = new List<Coroutine>();
         internal static readonly List<(MonoBehaviour target, string method, double due)> invokes = new List<(MonoBehaviour, string, double)>();
+        static HashSet<(CircleCollider2D, CircleCollider2D)> touching = new HashSet<(CircleCollider2D, CircleCollider2D)>();
         internal static double time;
         internal static int frame;
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
@@ -120,8 +121,6 @@ namespace UnityEngine
                 Console.Error.WriteLine(e is TargetInvocationException t ? t.InnerException : e);
             }
         }
-
-        static HashSet<(CircleCollider2D, CircleCollider2D)> touching = new HashSet<(CircleCollider2D, CircleCollider2D)>();
 
         // Every overlapping pair of enabled colliders on active objects hears of the other, and a
         // pair that overlapped on the last step and no longer does hears that it has parted.
