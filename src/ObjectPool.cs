@@ -485,10 +485,11 @@ public class ObjectPool : MonoBehaviour
                 temp.transform.SetParent(this.transform, false);
             // The list and amount grow together. This keeps the cursor's wrap limit equal to
             // Count, so indexing stays in range.
-            ObjectPools[poolName].Add(temp);
+            ObjectPools[poolName].Insert(cnt[index], temp);
             amount[index]++;
-            // The new item sits at the end of the list. The cursor stays on the busy slot, so the
-            // next call moves on to the slot after it.
+            // The new item goes in just before the busy slot, and the cursor follows that slot.
+            // The next call moves on to the slot after it, and the new item comes round last.
+            cnt[index]++;
             return temp;
         }
     }

@@ -129,17 +129,20 @@ public class SceneryTests : EngineTest
     {
         Battle();
         ObjectPool pool = ObjectPool.instance;
+        GameObject first = pool.Heart[0];
         pool.getPoolObject("Heart", 13).SetActive(true);
-        pool.getPoolObject("Heart", 13);
-        pool.getPoolObject("Heart", 13);
-        // The cursor is back on slot 1, which is busy, so a fourth heart is made though 0 and 2 are free.
+        pool.getPoolObject("Heart", 13).SetActive(true);
+        Assert.Same(first, pool.getPoolObject("Heart", 13));
+        // The cursor is back on slot 1, which is busy, so a fourth heart is made though slot 0 is free.
         GameObject grown = pool.getPoolObject("Heart", 13);
         Assert.Equal(4, pool.Heart.Count);
         Assert.Equal(4, pool.amount[13]);
-        Assert.Same(pool.Heart[3], grown);
         Assert.False(grown.activeSelf);
-        // The cursor moves on past the busy slot instead of growing the pool again.
-        Assert.Same(pool.Heart[2], pool.getPoolObject("Heart", 13));
-        Assert.Equal(4, pool.Heart.Count);
+        // The cursor moves on to the busy last heart, and the pool grows once more. The grown hearts
+        // come round last, so the next call wraps to the free slot 0.
+        Assert.NotSame(grown, pool.getPoolObject("Heart", 13));
+        Assert.Equal(5, pool.Heart.Count);
+        Assert.Same(first, pool.getPoolObject("Heart", 13));
+        Assert.Equal(5, pool.Heart.Count);
     }
 }
