@@ -226,12 +226,12 @@ public class Bullet : MonoBehaviour
                         {
                             if (hit[i].collider != null && hit[i].transform.tag == "Monster")
                             {
-                                Scriptmon Dead = hit[i].collider.GetComponent<Scriptmon>();
+                                Scriptmon monster = hit[i].collider.GetComponent<Scriptmon>();
                                 // Damage and Pierce are handed over first, then isAtk asks the
                                 // monster to apply them. The bullet does not call Hit here.
-                                Dead.Damage = DamageB;
-                                Dead.Pierce = Pirece;
-                                Dead.isAtk = true;
+                                monster.Damage = DamageB;
+                                monster.Pierce = Pirece;
+                                monster.isAtk = true;
                             }
                             else if (hit[i].collider != null && hit[i].transform.tag != "Monster")
                             {
@@ -255,10 +255,10 @@ public class Bullet : MonoBehaviour
                         {
                             if (hit[i].collider != null && hit[i].transform.tag == "Monster")
                             {
-                                Scriptmon Dead = hit[i].collider.GetComponent<Scriptmon>();
-                                Dead.Damage = DamageB;
-                                Dead.Pierce = Pirece;
-                                Dead.isAtk = true;
+                                Scriptmon monster = hit[i].collider.GetComponent<Scriptmon>();
+                                monster.Damage = DamageB;
+                                monster.Pierce = Pirece;
+                                monster.isAtk = true;
                             }
                             else if (hit[i].collider != null && hit[i].transform.tag != "Monster")
                             {
@@ -279,10 +279,10 @@ public class Bullet : MonoBehaviour
                         {
                             if (hit[i].collider != null && hit[i].transform.tag == "Monster")
                             {
-                                Scriptmon Dead = hit[i].collider.GetComponent<Scriptmon>();
-                                Dead.Damage = DamageB;
-                                Dead.Pierce = Pirece;
-                                Dead.isAtk = true;
+                                Scriptmon monster = hit[i].collider.GetComponent<Scriptmon>();
+                                monster.Damage = DamageB;
+                                monster.Pierce = Pirece;
+                                monster.isAtk = true;
                             }
                             else if (hit[i].collider != null && hit[i].transform.tag != "Monster")
                             {
@@ -303,10 +303,10 @@ public class Bullet : MonoBehaviour
                         {
                             if (hit[i].collider != null && hit[i].transform.tag == "Monster")
                             {
-                                Scriptmon Dead = hit[i].collider.GetComponent<Scriptmon>();
-                                Dead.Damage = DamageB;
-                                Dead.Pierce = Pirece;
-                                Dead.isAtk = true;
+                                Scriptmon monster = hit[i].collider.GetComponent<Scriptmon>();
+                                monster.Damage = DamageB;
+                                monster.Pierce = Pirece;
+                                monster.isAtk = true;
                             }
                             else if (hit[i].collider != null && hit[i].transform.tag != "Monster")
                             {
@@ -345,15 +345,15 @@ public class Bullet : MonoBehaviour
                         {
                             if (hit[i].collider != null && hit[i].transform.tag == "Monster")
                             {
-                                Scriptmon Dead = hit[i].collider.GetComponent<Scriptmon>();
+                                Scriptmon monster = hit[i].collider.GetComponent<Scriptmon>();
                                 // Burning is zeroed and rechecked before freezing. Fire bullets do
                                 // the mirror image with Frosttime, Checkfrost and BurnSet.
-                                Dead.Burntime = 0;
-                                Dead.Checkburn();
-                                Dead.FrostSet();
-                                Dead.Damage = DamageB;
-                                Dead.Pierce = Pirece;
-                                Dead.isAtk = true;
+                                monster.Burntime = 0;
+                                monster.Checkburn();
+                                monster.FrostSet();
+                                monster.Damage = DamageB;
+                                monster.Pierce = Pirece;
+                                monster.isAtk = true;
                             }
                             else if (hit[i].collider != null && hit[i].transform.tag != "Monster")
                             {
@@ -374,13 +374,13 @@ public class Bullet : MonoBehaviour
                         {
                             if (hit[i].collider != null && hit[i].transform.tag == "Monster")
                             {
-                                Scriptmon Dead = hit[i].collider.GetComponent<Scriptmon>();
-                                Dead.Burntime = 0;
-                                Dead.Checkburn();
-                                Dead.FrostSet();
-                                Dead.Damage = DamageB;
-                                Dead.Pierce = Pirece;
-                                Dead.isAtk = true;
+                                Scriptmon monster = hit[i].collider.GetComponent<Scriptmon>();
+                                monster.Burntime = 0;
+                                monster.Checkburn();
+                                monster.FrostSet();
+                                monster.Damage = DamageB;
+                                monster.Pierce = Pirece;
+                                monster.isAtk = true;
                             }
                             else if (hit[i].collider != null && hit[i].transform.tag != "Monster")
                             {
@@ -401,13 +401,13 @@ public class Bullet : MonoBehaviour
                         {
                             if (hit[i].collider != null && hit[i].transform.tag == "Monster")
                             {
-                                Scriptmon Dead = hit[i].collider.GetComponent<Scriptmon>();
-                                Dead.Burntime = 0;
-                                Dead.Checkburn();
-                                Dead.FrostSet();
-                                Dead.Damage = DamageB;
-                                Dead.Pierce = Pirece;
-                                Dead.isAtk = true;
+                                Scriptmon monster = hit[i].collider.GetComponent<Scriptmon>();
+                                monster.Burntime = 0;
+                                monster.Checkburn();
+                                monster.FrostSet();
+                                monster.Damage = DamageB;
+                                monster.Pierce = Pirece;
+                                monster.isAtk = true;
                             }
                             else if (hit[i].collider != null && hit[i].transform.tag != "Monster")
                             {
@@ -428,13 +428,13 @@ public class Bullet : MonoBehaviour
                         {
                             if (hit[i].collider != null && hit[i].transform.tag == "Monster")
                             {
-                                Scriptmon Dead = hit[i].collider.GetComponent<Scriptmon>();
-                                Dead.Burntime = 0;
-                                Dead.Checkburn();
-                                Dead.FrostSet();
-                                Dead.Damage = DamageB;
-                                Dead.Pierce = Pirece;
-                                Dead.isAtk = true;
+                                Scriptmon monster = hit[i].collider.GetComponent<Scriptmon>();
+                                monster.Burntime = 0;
+                                monster.Checkburn();
+                                monster.FrostSet();
+                                monster.Damage = DamageB;
+                                monster.Pierce = Pirece;
+                                monster.isAtk = true;
                             }
                             else if (hit[i].collider != null && hit[i].transform.tag != "Monster")
                             {
@@ -549,18 +549,18 @@ public class Bullet : MonoBehaviour
                                 // the -40 full length. For example, a monster 4 units away gives
                                 // -11.
                                 RayLength.transform.localScale = new Vector3(-(Vector3.Distance(startpoint.transform.position, this.transform.position) * 2.75f), 4, 1);
-                                Scriptmon Dead = hit[j].collider.gameObject.GetComponent<Scriptmon>();
-                                Dead.Damage = DamageB;
-                                Dead.Pierce = Pirece;
+                                Scriptmon monster = hit[j].collider.gameObject.GetComponent<Scriptmon>();
+                                monster.Damage = DamageB;
+                                monster.Pierce = Pirece;
                                 // Damage fields are refreshed every frame, but waitatk limits Hit
                                 // to one call per 0.05 seconds.
                                 if (!atkdelay)
                                 {
                                     atkdelay = true;
-                                    Dead.Hit();
+                                    monster.Hit();
                                     StartCoroutine(waitatk());
                                 }
-                                if (Dead.Dead)
+                                if (monster.Dead)
                                 {
                                     // A dead monster's collider is switched off so later rays pass
                                     // through to the monster behind it.
@@ -746,15 +746,15 @@ public class Bullet : MonoBehaviour
                         {
                             if (hit[j].collider != null && hit[j].transform.tag == "Monster")
                             {
-                                Scriptmon Dead = hit[j].collider.GetComponent<Scriptmon>();
-                                Dead.Damage = DamageB;
-                                Dead.Pierce = Pirece;
+                                Scriptmon monster = hit[j].collider.GetComponent<Scriptmon>();
+                                monster.Damage = DamageB;
+                                monster.Pierce = Pirece;
                                 // atkdelay is set only after all three rays have run, so within
                                 // one frame each ray can call Hit. A monster crossed by all three
                                 // rays can be hit three times in that frame.
                                 if (!atkdelay)
                                 {
-                                    Dead.Hit();
+                                    monster.Hit();
                                 }
                             }
                             else if (hit[j].collider != null && hit[j].transform.tag != "Monster")
@@ -776,12 +776,12 @@ public class Bullet : MonoBehaviour
                         {
                             if (hit[j].collider != null && hit[j].transform.tag == "Monster")
                             {
-                                Scriptmon Dead = hit[j].collider.GetComponent<Scriptmon>();
-                                Dead.Damage = DamageB;
-                                Dead.Pierce = Pirece;
+                                Scriptmon monster = hit[j].collider.GetComponent<Scriptmon>();
+                                monster.Damage = DamageB;
+                                monster.Pierce = Pirece;
                                 if (!atkdelay)
                                 {
-                                    Dead.Hit();
+                                    monster.Hit();
                                 }
                             }
                             else if (hit[j].collider != null && hit[j].transform.tag != "Monster")
@@ -803,12 +803,12 @@ public class Bullet : MonoBehaviour
                         {
                             if (hit[j].collider != null && hit[j].transform.tag == "Monster")
                             {
-                                Scriptmon Dead = hit[j].collider.GetComponent<Scriptmon>();
-                                Dead.Damage = DamageB;
-                                Dead.Pierce = Pirece;
+                                Scriptmon monster = hit[j].collider.GetComponent<Scriptmon>();
+                                monster.Damage = DamageB;
+                                monster.Pierce = Pirece;
                                 if (!atkdelay)
                                 {
-                                    Dead.Hit();
+                                    monster.Hit();
                                 }
                             }
                             else if (hit[j].collider != null && hit[j].transform.tag != "Monster")
@@ -927,13 +927,13 @@ public class Bullet : MonoBehaviour
                 {
                     if (hit[i].collider != null && hit[i].transform.tag == "Monster")
                     {
-                        Scriptmon Dead = hit[i].collider.GetComponent<Scriptmon>();
-                        Dead.Burntime = 0;
-                        Dead.Checkburn();
-                        Dead.FrostSet();
-                        Dead.Damage = DamageB;
-                        Dead.Pierce = Pirece;
-                        Dead.isAtk = true;
+                        Scriptmon monster = hit[i].collider.GetComponent<Scriptmon>();
+                        monster.Burntime = 0;
+                        monster.Checkburn();
+                        monster.FrostSet();
+                        monster.Damage = DamageB;
+                        monster.Pierce = Pirece;
+                        monster.isAtk = true;
                     }
                     else if (hit[i].collider != null && hit[i].transform.tag != "Monster")
                     {
@@ -954,13 +954,13 @@ public class Bullet : MonoBehaviour
                 {
                     if (hit[i].collider != null && hit[i].transform.tag == "Monster")
                     {
-                        Scriptmon Dead = hit[i].collider.GetComponent<Scriptmon>();
-                        Dead.Burntime = 0;
-                        Dead.Checkburn();
-                        Dead.FrostSet();
-                        Dead.Damage = DamageB;
-                        Dead.Pierce = Pirece;
-                        Dead.isAtk = true;
+                        Scriptmon monster = hit[i].collider.GetComponent<Scriptmon>();
+                        monster.Burntime = 0;
+                        monster.Checkburn();
+                        monster.FrostSet();
+                        monster.Damage = DamageB;
+                        monster.Pierce = Pirece;
+                        monster.isAtk = true;
                     }
                     else if (hit[i].collider != null && hit[i].transform.tag != "Monster")
                     {
@@ -981,13 +981,13 @@ public class Bullet : MonoBehaviour
                 {
                     if (hit[i].collider != null && hit[i].transform.tag == "Monster")
                     {
-                        Scriptmon Dead = hit[i].collider.GetComponent<Scriptmon>();
-                        Dead.Burntime = 0;
-                        Dead.Checkburn();
-                        Dead.FrostSet();
-                        Dead.Damage = DamageB;
-                        Dead.Pierce = Pirece;
-                        Dead.isAtk = true;
+                        Scriptmon monster = hit[i].collider.GetComponent<Scriptmon>();
+                        monster.Burntime = 0;
+                        monster.Checkburn();
+                        monster.FrostSet();
+                        monster.Damage = DamageB;
+                        monster.Pierce = Pirece;
+                        monster.isAtk = true;
                     }
                     else if (hit[i].collider != null && hit[i].transform.tag != "Monster")
                     {
@@ -1008,13 +1008,13 @@ public class Bullet : MonoBehaviour
                 {
                     if (hit[i].collider != null && hit[i].transform.tag == "Monster")
                     {
-                        Scriptmon Dead = hit[i].collider.GetComponent<Scriptmon>();
-                        Dead.Burntime = 0;
-                        Dead.Checkburn();
-                        Dead.FrostSet();
-                        Dead.Damage = DamageB;
-                        Dead.Pierce = Pirece;
-                        Dead.isAtk = true;
+                        Scriptmon monster = hit[i].collider.GetComponent<Scriptmon>();
+                        monster.Burntime = 0;
+                        monster.Checkburn();
+                        monster.FrostSet();
+                        monster.Damage = DamageB;
+                        monster.Pierce = Pirece;
+                        monster.isAtk = true;
                     }
                     else if (hit[i].collider != null && hit[i].transform.tag != "Monster")
                     {
@@ -1041,10 +1041,10 @@ public class Bullet : MonoBehaviour
                 {
                     if (hit[i].collider != null && hit[i].transform.tag == "Monster")
                     {
-                        Scriptmon Dead = hit[i].collider.GetComponent<Scriptmon>();
-                        Dead.Damage = DamageB;
-                        Dead.Pierce = Pirece;
-                        Dead.isAtk = true;
+                        Scriptmon monster = hit[i].collider.GetComponent<Scriptmon>();
+                        monster.Damage = DamageB;
+                        monster.Pierce = Pirece;
+                        monster.isAtk = true;
                     }
                     else if (hit[i].collider != null && hit[i].transform.tag != "Monster")
                     {
@@ -1065,10 +1065,10 @@ public class Bullet : MonoBehaviour
                 {
                     if (hit[i].collider != null && hit[i].transform.tag == "Monster")
                     {
-                        Scriptmon Dead = hit[i].collider.GetComponent<Scriptmon>();
-                        Dead.Damage = DamageB;
-                        Dead.Pierce = Pirece;
-                        Dead.isAtk = true;
+                        Scriptmon monster = hit[i].collider.GetComponent<Scriptmon>();
+                        monster.Damage = DamageB;
+                        monster.Pierce = Pirece;
+                        monster.isAtk = true;
                     }
                     else if (hit[i].collider != null && hit[i].transform.tag != "Monster")
                     {
@@ -1089,10 +1089,10 @@ public class Bullet : MonoBehaviour
                 {
                     if (hit[i].collider != null && hit[i].transform.tag == "Monster")
                     {
-                        Scriptmon Dead = hit[i].collider.GetComponent<Scriptmon>();
-                        Dead.Damage = DamageB;
-                        Dead.Pierce = Pirece;
-                        Dead.isAtk = true;
+                        Scriptmon monster = hit[i].collider.GetComponent<Scriptmon>();
+                        monster.Damage = DamageB;
+                        monster.Pierce = Pirece;
+                        monster.isAtk = true;
                     }
                     else if (hit[i].collider != null && hit[i].transform.tag != "Monster")
                     {
@@ -1113,10 +1113,10 @@ public class Bullet : MonoBehaviour
                 {
                     if (hit[i].collider != null && hit[i].transform.tag == "Monster")
                     {
-                        Scriptmon Dead = hit[i].collider.GetComponent<Scriptmon>();
-                        Dead.Damage = DamageB;
-                        Dead.Pierce = Pirece;
-                        Dead.isAtk = true;
+                        Scriptmon monster = hit[i].collider.GetComponent<Scriptmon>();
+                        monster.Damage = DamageB;
+                        monster.Pierce = Pirece;
+                        monster.isAtk = true;
                     }
                     else if (hit[i].collider != null && hit[i].transform.tag != "Monster")
                     {
@@ -1140,10 +1140,10 @@ public class Bullet : MonoBehaviour
             {
                 // Shotgun calls Hit directly and is not deactivated. The pellet passes through and
                 // hits each monster on every step they overlap.
-                Scriptmon Dead = other.gameObject.GetComponent<Scriptmon>();
-                Dead.Damage = DamageB;
-                Dead.Pierce = Pirece;
-                Dead.Hit();
+                Scriptmon monster = other.gameObject.GetComponent<Scriptmon>();
+                monster.Damage = DamageB;
+                monster.Pierce = Pirece;
+                monster.Hit();
             }
             else if (Bullettype == Manager.Bullet_Type.Laser)
             {
@@ -1152,10 +1152,10 @@ public class Bullet : MonoBehaviour
             {
                 // Normal, Machinegun, Missile and Fire deal one hit, then the bullet is gone.
                 // Laser contact does nothing, because its damage comes from the ray in Update.
-                Scriptmon Dead = other.gameObject.GetComponent<Scriptmon>();
-                Dead.Damage = DamageB;
-                Dead.Pierce = Pirece;
-                Dead.isAtk = true;
+                Scriptmon monster = other.gameObject.GetComponent<Scriptmon>();
+                monster.Damage = DamageB;
+                monster.Pierce = Pirece;
+                monster.isAtk = true;
                 // SetActive(false) does not stop this method, so the Fire lines below still run on
                 // the same monster.
                 this.gameObject.SetActive(false);
@@ -1163,9 +1163,9 @@ public class Bullet : MonoBehaviour
                 {
                     // Frost is zeroed and rechecked before burning, the mirror image of the Frost
                     // bullet.
-                    Dead.Frosttime = 0;
-                    Dead.Checkfrost();
-                    Dead.BurnSet();
+                    monster.Frosttime = 0;
+                    monster.Checkfrost();
+                    monster.BurnSet();
                 }
             }
         }

@@ -31,17 +31,17 @@ public class BulletManager : MonoBehaviour
     void FixedUpdate()
     {
         // Mouse position converted to world space; only x and y are kept.
-        Vector2 origin = new Vector2(camera.ScreenToWorldPoint(Input.mousePosition).x, camera.ScreenToWorldPoint(Input.mousePosition).y);
-        Vector2 target = origin - (Vector2)weaponTransform.position;
+        Vector2 mousePosition = new Vector2(camera.ScreenToWorldPoint(Input.mousePosition).x, camera.ScreenToWorldPoint(Input.mousePosition).y);
+        Vector2 direction = mousePosition - (Vector2)weaponTransform.position;
         // Angle in degrees from +x, between -180 and 180. It is the z rotation for the gun and
         // every bullet.
-        float ang = Mathf.Atan2(target.y, target.x) * Mathf.Rad2Deg;
+        float ang = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
         // The left quarter of the screen is a dead zone for aiming and firing. On a
         // 1920-pixel-wide screen only x above 480 counts.
         if (Input.mousePosition.x > Screen.width * 0.25F && !lockgun)
         {
             weaponTransform.rotation = Quaternion.Euler(0, 0, ang);
-            Tag.transform.position = origin;
+            Tag.transform.position = mousePosition;
             // The held state, not the press or release of a frame, since a frame may run no
             // fixed step or several.
             if (Input.GetMouseButton(0))
@@ -70,36 +70,36 @@ public class BulletManager : MonoBehaviour
                         if (bullettype == Manager.Bullet_Type.Laser)
                         {
                             busy = true;
-                            GameObject Hit = ObjectPool.instance.getPoolObject("Bullet", 0);
-                            Hit.GetComponent<Bullet>().Charge = 1;
+                            GameObject bullet = ObjectPool.instance.getPoolObject("Bullet", 0);
+                            bullet.GetComponent<Bullet>().Charge = 1;
                             // The bullet body is placed at (-20, -20) rather than at GunPos, and
                             // its ray child starts from zero scale.
-                            Hit.transform.position = new Vector2(-20F, -20F);
-                            Hit.GetComponent<Bullet>().DamageB = getdam;
-                            Hit.GetComponent<SpriteRenderer>().sprite = use;
-                            Hit.GetComponent<Bullet>().Bullettype = bullettype;
-                            Hit.SetActive(true);
-                            Hit.GetComponent<Bullet>().RayStart.SetActive(true);
-                            Hit.GetComponent<Bullet>().RayStart.transform.localScale = new Vector3(0, 0, 0);
-                            Hit.GetComponent<Bullet>().busy = false;
-                            Hit.GetComponent<Bullet>().Pirece = Pirece;
-                            Hit.GetComponent<Bullet>().CD = cooldownB;
+                            bullet.transform.position = new Vector2(-20F, -20F);
+                            bullet.GetComponent<Bullet>().DamageB = getdam;
+                            bullet.GetComponent<SpriteRenderer>().sprite = use;
+                            bullet.GetComponent<Bullet>().Bullettype = bullettype;
+                            bullet.SetActive(true);
+                            bullet.GetComponent<Bullet>().RayStart.SetActive(true);
+                            bullet.GetComponent<Bullet>().RayStart.transform.localScale = new Vector3(0, 0, 0);
+                            bullet.GetComponent<Bullet>().busy = false;
+                            bullet.GetComponent<Bullet>().Pirece = Pirece;
+                            bullet.GetComponent<Bullet>().CD = cooldownB;
                         }
                         else if (bullettype == Manager.Bullet_Type.Cannon)
                         {
                             busy = true;
-                            GameObject Hit = ObjectPool.instance.getPoolObject("Bullet", 0);
-                            Hit.GetComponent<Bullet>().Charge = 1;
-                            Hit.transform.position = new Vector2(-20F, -20F);
-                            Hit.GetComponent<Bullet>().DamageB = getdam;
-                            Hit.GetComponent<SpriteRenderer>().sprite = use;
-                            Hit.GetComponent<Bullet>().Bullettype = bullettype;
-                            Hit.SetActive(true);
-                            Hit.GetComponent<Bullet>().BigRayStart.SetActive(true);
-                            Hit.GetComponent<Bullet>().BigRayStart.transform.localScale = new Vector3(0, 0, 0);
-                            Hit.GetComponent<Bullet>().busy = false;
-                            Hit.GetComponent<Bullet>().Pirece = Pirece;
-                            Hit.GetComponent<Bullet>().CD = cooldownB;
+                            GameObject bullet = ObjectPool.instance.getPoolObject("Bullet", 0);
+                            bullet.GetComponent<Bullet>().Charge = 1;
+                            bullet.transform.position = new Vector2(-20F, -20F);
+                            bullet.GetComponent<Bullet>().DamageB = getdam;
+                            bullet.GetComponent<SpriteRenderer>().sprite = use;
+                            bullet.GetComponent<Bullet>().Bullettype = bullettype;
+                            bullet.SetActive(true);
+                            bullet.GetComponent<Bullet>().BigRayStart.SetActive(true);
+                            bullet.GetComponent<Bullet>().BigRayStart.transform.localScale = new Vector3(0, 0, 0);
+                            bullet.GetComponent<Bullet>().busy = false;
+                            bullet.GetComponent<Bullet>().Pirece = Pirece;
+                            bullet.GetComponent<Bullet>().CD = cooldownB;
                         }
                         else
                         {
@@ -107,52 +107,52 @@ public class BulletManager : MonoBehaviour
                             // single BulletUse.
                             Status.GetComponent<PlayerStatus>().choose[MainHPMP.GetComponent<HPManager>().num].PlayerMp -= Status.GetComponent<PlayerStatus>().choose[MainHPMP.GetComponent<HPManager>().num].BulletUse;
                             busy = true;
-                            GameObject Hit = ObjectPool.instance.getPoolObject("Bullet", 0);
-                            Hit.transform.position = GunPos.transform.position;
-                            Hit.GetComponent<Bullet>().Pirece = Pirece;
+                            GameObject bullet = ObjectPool.instance.getPoolObject("Bullet", 0);
+                            bullet.transform.position = GunPos.transform.position;
+                            bullet.GetComponent<Bullet>().Pirece = Pirece;
                             if (bullettype == Manager.Bullet_Type.Fire)
                             {
                                 Manager.instance.Bulletsound(5);
-                                Hit.transform.localScale = new Vector3(1F, 1F, 1F);
+                                bullet.transform.localScale = new Vector3(1F, 1F, 1F);
                                 // Fire spreads randomly up to 15 degrees either side of the aim;
                                 // Missile uses 20.
-                                Hit.transform.rotation = Quaternion.Euler(0, 0, ang - (Random.Range(-15F, 15F)));
+                                bullet.transform.rotation = Quaternion.Euler(0, 0, ang - (Random.Range(-15F, 15F)));
                             }
                             else if (bullettype == Manager.Bullet_Type.Machinegun)
                             {
                                 Manager.instance.Bulletsound(4);
-                                Hit.transform.localScale = new Vector3(0.8F, 0.8F, 0.8F);
-                                Hit.transform.rotation = Quaternion.Euler(0, 0, ang);
+                                bullet.transform.localScale = new Vector3(0.8F, 0.8F, 0.8F);
+                                bullet.transform.rotation = Quaternion.Euler(0, 0, ang);
                             }
                             else if (bullettype == Manager.Bullet_Type.Missile)
                             {
                                 Manager.instance.Bulletsound(6);
-                                Hit.transform.localScale = new Vector3(0.6F, 0.6F, 0.6F);
-                                Hit.transform.rotation = Quaternion.Euler(0, 0, ang - (Random.Range(-20F, 20F)));
+                                bullet.transform.localScale = new Vector3(0.6F, 0.6F, 0.6F);
+                                bullet.transform.rotation = Quaternion.Euler(0, 0, ang - (Random.Range(-20F, 20F)));
                             }
                             else if (bullettype == Manager.Bullet_Type.Explode)
                             {
                                 Manager.instance.Bulletsound(2);
-                                Hit.transform.localScale = new Vector3(0.7F, 0.7F, 0.7F);
-                                Hit.transform.rotation = Quaternion.Euler(0, 0, ang);
+                                bullet.transform.localScale = new Vector3(0.7F, 0.7F, 0.7F);
+                                bullet.transform.rotation = Quaternion.Euler(0, 0, ang);
                             }
                             else if (bullettype == Manager.Bullet_Type.Frost)
                             {
                                 Manager.instance.Bulletsound(7);
-                                Hit.transform.localScale = new Vector3(0.7F, 0.7F, 0.7F);
-                                Hit.transform.rotation = Quaternion.Euler(0, 0, ang);
+                                bullet.transform.localScale = new Vector3(0.7F, 0.7F, 0.7F);
+                                bullet.transform.rotation = Quaternion.Euler(0, 0, ang);
                             }
                             else if (bullettype == Manager.Bullet_Type.Shotgun)
                             {
                                 Manager.instance.Bulletsound(3);
-                                // Shotgun fans four bullets at +15, +5, -5 and -15 degrees. Hit is
-                                // the +15 one and gets its shared fields after this chain. The
+                                // Shotgun fans four bullets at +15, +5, -5 and -15 degrees. This
+                                // bullet is the +15 one and gets its shared fields after this chain. The
                                 // other three are set up fully here with Charge 0.
                                 Effectuse.Shotgun = true;
                                 Effectuse.Spawnpoint = startP;
                                 Effectuse.UseEffect();
-                                Hit.transform.localScale = new Vector3(0.8F, 0.8F, 0.8F);
-                                Hit.transform.rotation = Quaternion.Euler(0, 0, ang + 15F);
+                                bullet.transform.localScale = new Vector3(0.8F, 0.8F, 0.8F);
+                                bullet.transform.rotation = Quaternion.Euler(0, 0, ang + 15F);
                                 GameObject newbullet = ObjectPool.instance.getPoolObject("Bullet", 0);
                                 newbullet.GetComponent<Bullet>().Charge = 0;
                                 newbullet.transform.position = GunPos.transform.position;
@@ -190,16 +190,16 @@ public class BulletManager : MonoBehaviour
                             else
                             {
                                 Manager.instance.Bulletsound(0);
-                                Hit.transform.localScale = new Vector3(0.4F, 0.4F, 0.4F);
-                                Hit.transform.rotation = Quaternion.Euler(0, 0, ang);
+                                bullet.transform.localScale = new Vector3(0.4F, 0.4F, 0.4F);
+                                bullet.transform.rotation = Quaternion.Euler(0, 0, ang);
                             }
                             // Shared fields are assigned before SetActive, so the bullet is
                             // already configured when it becomes active.
-                            Hit.GetComponent<Bullet>().Pirece = Pirece;
-                            Hit.GetComponent<Bullet>().DamageB = getdam;
-                            Hit.GetComponent<SpriteRenderer>().sprite = use;
-                            Hit.GetComponent<Bullet>().Bullettype = bullettype;
-                            Hit.SetActive(true);
+                            bullet.GetComponent<Bullet>().Pirece = Pirece;
+                            bullet.GetComponent<Bullet>().DamageB = getdam;
+                            bullet.GetComponent<SpriteRenderer>().sprite = use;
+                            bullet.GetComponent<Bullet>().Bullettype = bullettype;
+                            bullet.SetActive(true);
                             // Only this projectile path re-arms busy through wait().
                             StartCoroutine(wait());
                         }

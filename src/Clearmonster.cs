@@ -19,21 +19,21 @@ public class Clearmonster : MonoBehaviour
     {
         if(other.gameObject.tag == "Item")
         {
-            ScriptItem Object = other.transform.gameObject.GetComponent<ScriptItem>();
-            if (Object.ground)
+            ScriptItem item = other.transform.gameObject.GetComponent<ScriptItem>();
+            if (item.ground)
             {
-                Object.Shotcheck();
+                item.Shotcheck();
                 other.transform.gameObject.GetComponent<Collider2D>().enabled = false;
             }
         }else if(other.gameObject.tag == "Monster" && !other.gameObject.GetComponent<Scriptmon>().Dead)
         {
             // Damage copies HP before HP is zeroed. The collider is disabled so each monster is
             // cleared once.
-            Scriptmon Object = other.gameObject.GetComponent<Scriptmon>();
-            Object.Damage = Object.HP;
-            Object.Pierce = 999.0F;
-            Object.isAtk = true;
-            Object.HP = 0;
+            Scriptmon monster = other.gameObject.GetComponent<Scriptmon>();
+            monster.Damage = monster.HP;
+            monster.Pierce = 999.0F;
+            monster.isAtk = true;
+            monster.HP = 0;
             other.gameObject.GetComponent<Collider2D>().enabled = false;
         }
     }

@@ -24,7 +24,7 @@ public class MonsterBullet : MonoBehaviour
     void Update()
     {
         Vector2 direction = HeroPos.position - MonPos.position;
-        float angel = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
+        float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
         if (Atk == true)
         {
             Atk = false;
@@ -35,7 +35,7 @@ public class MonsterBullet : MonoBehaviour
             bulletObject.transform.position = this.MonPos.transform.position;
             // Adds up to 20 degrees of spread either side. With the hero straight above (90°), the
             // heading lands between 70° and 110°.
-            bulletObject.transform.rotation = Quaternion.Euler(0f, 0f, angel - UnityEngine.Random.Range(-20f, 20f));
+            bulletObject.transform.rotation = Quaternion.Euler(0f, 0f, angle - UnityEngine.Random.Range(-20f, 20f));
             bulletObject.transform.localScale = this.MonPos.localScale;
             bulletObject.GetComponent<SpriteRenderer>().sprite = Picture;
             bulletObject.GetComponent<MonsterShot>().getdam = DamageIn;

@@ -3,23 +3,23 @@ using UnityEngine;
 public class Wheelcontroler : MonoBehaviour {
 
 	public BgMove Bg;
-	string name;
+	string state;
 	public Animator myAnim;
 
 	void OnEnable(){
 		myAnim = gameObject.GetComponent<Animator>();
-		name = "Play";
+		state = "Play";
 		myAnim.enabled = true;
 	}
 	
 	// Update is called once per frame
 	void Update () {
-		// name tracks the current state, so the Animator is toggled only when crash2 changes.
-		if(Bg.crash2==false  && name == "Stop"){
-			name = "Play";
+		// state remembers whether the wheels run, so the Animator is toggled only when crash2 changes.
+		if(Bg.crash2==false  && state == "Stop"){
+			state = "Play";
 			myAnim.enabled = true;
-		}else if (Bg.crash2==true && name == "Play"){
-			name = "Stop";
+		}else if (Bg.crash2==true && state == "Play"){
+			state = "Stop";
 			myAnim.enabled = false;
 		}
 	}
