@@ -38,8 +38,6 @@ public class Bullet : MonoBehaviour
     /// zero means finished. It counts frames, not seconds.
     /// </summary>
     public int Charge;
-    private int index;
-    private Vector2 distance;
     public GameObject cam, BigRayLength, BigRayStart, RayLength, RayStart;
     public Transform startpoint, startpoint2, startpoint3;
     public Animator myAnim;
@@ -249,7 +247,6 @@ public class Bullet : MonoBehaviour
                                 }
                             }
                         }
-                        hit = null;
                         hit = Physics2D.RaycastAll(new Vector2(this.transform.position.x - 2, this.transform.position.y - 0.5f), new Vector2(4, 0), 4f);
                         for (int i = 0; i < hit.Length; i++)
                         {
@@ -273,7 +270,6 @@ public class Bullet : MonoBehaviour
                                 }
                             }
                         }
-                        hit = null;
                         hit = Physics2D.RaycastAll(new Vector2(this.transform.position.x - 2, this.transform.position.y + 0.5f), new Vector2(4, 0), 4f);
                         for (int i = 0; i < hit.Length; i++)
                         {
@@ -297,7 +293,6 @@ public class Bullet : MonoBehaviour
                                 }
                             }
                         }
-                        hit = null;
                         hit = Physics2D.RaycastAll(new Vector2(this.transform.position.x - 2, this.transform.position.y + 1.5f), new Vector2(4, 0), 4f);
                         for (int i = 0; i < hit.Length; i++)
                         {
@@ -368,7 +363,6 @@ public class Bullet : MonoBehaviour
                                 }
                             }
                         }
-                        hit = null;
                         hit = Physics2D.RaycastAll(new Vector2(this.transform.position.x - 2, this.transform.position.y - 0.5f), new Vector2(4, 0), 4f);
                         for (int i = 0; i < hit.Length; i++)
                         {
@@ -395,7 +389,6 @@ public class Bullet : MonoBehaviour
                                 }
                             }
                         }
-                        hit = null;
                         hit = Physics2D.RaycastAll(new Vector2(this.transform.position.x - 2, this.transform.position.y + 0.5f), new Vector2(4, 0), 4f);
                         for (int i = 0; i < hit.Length; i++)
                         {
@@ -422,7 +415,6 @@ public class Bullet : MonoBehaviour
                                 }
                             }
                         }
-                        hit = null;
                         hit = Physics2D.RaycastAll(new Vector2(this.transform.position.x - 2, this.transform.position.y + 1.5f), new Vector2(4, 0), 4f);
                         for (int i = 0; i < hit.Length; i++)
                         {
@@ -770,7 +762,6 @@ public class Bullet : MonoBehaviour
                                 }
                             }
                         }
-                        hit = null;
                         hit = Physics2D.RaycastAll(startpoint2.position, new Vector2(Mathf.Sin((anglebigray - 90) * Mathf.Deg2Rad * -1), Mathf.Cos((anglebigray - 90) * Mathf.Deg2Rad * -1)), 20f);
                         for (int j = 0; j < hit.Length; j++)
                         {
@@ -797,7 +788,6 @@ public class Bullet : MonoBehaviour
                                 }
                             }
                         }
-                        hit = null;
                         hit = Physics2D.RaycastAll(startpoint3.position, new Vector2(Mathf.Sin((anglebigray - 90) * Mathf.Deg2Rad * -1), Mathf.Cos((anglebigray - 90) * Mathf.Deg2Rad * -1)), 20f);
                         for (int j = 0; j < hit.Length; j++)
                         {
@@ -948,7 +938,6 @@ public class Bullet : MonoBehaviour
                         }
                     }
                 }
-                hit = null;
                 hit = Physics2D.RaycastAll(new Vector2(this.transform.position.x - 2, this.transform.position.y - 0.5f), new Vector2(4, 0), 4f);
                 for (int i = 0; i < hit.Length; i++)
                 {
@@ -975,7 +964,6 @@ public class Bullet : MonoBehaviour
                         }
                     }
                 }
-                hit = null;
                 hit = Physics2D.RaycastAll(new Vector2(this.transform.position.x - 2, this.transform.position.y + 0.5f), new Vector2(4, 0), 4f);
                 for (int i = 0; i < hit.Length; i++)
                 {
@@ -1002,7 +990,6 @@ public class Bullet : MonoBehaviour
                         }
                     }
                 }
-                hit = null;
                 hit = Physics2D.RaycastAll(new Vector2(this.transform.position.x - 2, this.transform.position.y + 1.5f), new Vector2(4, 0), 4f);
                 for (int i = 0; i < hit.Length; i++)
                 {
@@ -1059,7 +1046,6 @@ public class Bullet : MonoBehaviour
                         }
                     }
                 }
-                hit = null;
                 hit = Physics2D.RaycastAll(new Vector2(this.transform.position.x - 2, this.transform.position.y - 0.5f), new Vector2(4, 0), 4f);
                 for (int i = 0; i < hit.Length; i++)
                 {
@@ -1083,7 +1069,6 @@ public class Bullet : MonoBehaviour
                         }
                     }
                 }
-                hit = null;
                 hit = Physics2D.RaycastAll(new Vector2(this.transform.position.x - 2, this.transform.position.y + 0.5f), new Vector2(4, 0), 4f);
                 for (int i = 0; i < hit.Length; i++)
                 {
@@ -1107,7 +1092,6 @@ public class Bullet : MonoBehaviour
                         }
                     }
                 }
-                hit = null;
                 hit = Physics2D.RaycastAll(new Vector2(this.transform.position.x - 2, this.transform.position.y + 1.5f), new Vector2(4, 0), 4f);
                 for (int i = 0; i < hit.Length; i++)
                 {

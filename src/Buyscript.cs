@@ -30,7 +30,7 @@ public class Buyscript : MonoBehaviour
             // Upgrade price is 50 * (Level / 10) + 50 + upgradeprice * Level * offerprice,
             // truncated to int. Level / 10 is integer division. With upgradeprice 10 and
             // offerprice 1.5, level 23 costs 100 + 50 + 345 = 495.
-            price.text = ((int)((50F * (Manager.instance.hero[check.now].Level / 10)) + (50) + System.Int32.Parse(jsondata["hero"][check.now]["upgradeprice"]) * Manager.instance.hero[check.now].Level * System.Single.Parse(jsondata["hero"][check.now]["offerprice"], System.Globalization.CultureInfo.InvariantCulture))).ToString();
+            price.text = ((int)((50F * (Manager.instance.hero[check.now].Level / 10)) + 50 + int.Parse(jsondata["hero"][check.now]["upgradeprice"]) * Manager.instance.hero[check.now].Level * float.Parse(jsondata["hero"][check.now]["offerprice"], System.Globalization.CultureInfo.InvariantCulture))).ToString();
         }
     }
 
@@ -53,7 +53,7 @@ public class Buyscript : MonoBehaviour
         }
         else if(Manager.instance.hero[check.now].Level < 100)
         {
-            price.text = ((int)((50F * (Manager.instance.hero[check.now].Level / 10)) + (50) + System.Int32.Parse(jsondata["hero"][check.now]["upgradeprice"]) * Manager.instance.hero[check.now].Level * System.Single.Parse(jsondata["hero"][check.now]["offerprice"], System.Globalization.CultureInfo.InvariantCulture))).ToString();
+            price.text = ((int)((50F * (Manager.instance.hero[check.now].Level / 10)) + 50 + int.Parse(jsondata["hero"][check.now]["upgradeprice"]) * Manager.instance.hero[check.now].Level * float.Parse(jsondata["hero"][check.now]["offerprice"], System.Globalization.CultureInfo.InvariantCulture))).ToString();
         }
         else
         {
@@ -64,33 +64,33 @@ public class Buyscript : MonoBehaviour
     {
         // A hero with "diamond" true can only be bought with diamonds, any other only with gold.
         // "price" must be an integer string or Parse throws.
-        if (Manager.instance.hero[check.now].Level < 1 && Manager.instance.diamond >= System.Int32.Parse(jsondata["hero"][check.now]["price"]) && jsondata["hero"][check.now]["diamond"].AsBool)
+        if (Manager.instance.hero[check.now].Level < 1 && Manager.instance.diamond >= int.Parse(jsondata["hero"][check.now]["price"]) && jsondata["hero"][check.now]["diamond"].AsBool)
         {
-            Manager.instance.diamond -= System.Int32.Parse(jsondata["hero"][check.now]["price"]);
+            Manager.instance.diamond -= int.Parse(jsondata["hero"][check.now]["price"]);
             Manager.instance.hero[check.now].Level += 1;
             Buttontext.text = "Upgrade";
             Manager.instance.Effectsound(2);
         }
-        else if (Manager.instance.hero[check.now].Level < 1 && Manager.instance.money >= System.Int32.Parse(jsondata["hero"][check.now]["price"]) && !jsondata["hero"][check.now]["diamond"].AsBool)
+        else if (Manager.instance.hero[check.now].Level < 1 && Manager.instance.money >= int.Parse(jsondata["hero"][check.now]["price"]) && !jsondata["hero"][check.now]["diamond"].AsBool)
         {
-            Manager.instance.money -= System.Int32.Parse(jsondata["hero"][check.now]["price"]);
+            Manager.instance.money -= int.Parse(jsondata["hero"][check.now]["price"]);
             Manager.instance.hero[check.now].Level += 1;
             Buttontext.text = "Upgrade";
             Manager.instance.Effectsound(2);
         }
-        else if (Manager.instance.hero[check.now].Level > 0 && Manager.instance.hero[check.now].Level < 100 && ((int)((50F * (Manager.instance.hero[check.now].Level / 10)) + (50) + System.Int32.Parse(jsondata["hero"][check.now]["upgradeprice"]) * Manager.instance.hero[check.now].Level * System.Single.Parse(jsondata["hero"][check.now]["offerprice"], System.Globalization.CultureInfo.InvariantCulture))) <= Manager.instance.money)
+        else if (Manager.instance.hero[check.now].Level > 0 && Manager.instance.hero[check.now].Level < 100 && ((int)((50F * (Manager.instance.hero[check.now].Level / 10)) + 50 + int.Parse(jsondata["hero"][check.now]["upgradeprice"]) * Manager.instance.hero[check.now].Level * float.Parse(jsondata["hero"][check.now]["offerprice"], System.Globalization.CultureInfo.InvariantCulture))) <= Manager.instance.money)
         {
             // The offer tier uses the level before the increment below. Levels 1-9 use offer[0]
             // and level 99 uses offer[9], so each hero needs ten offer entries.
-            Manager.instance.money -= (int)((50F * (Manager.instance.hero[check.now].Level / 10)) + (50) + System.Int32.Parse(jsondata["hero"][check.now]["upgradeprice"]) * Manager.instance.hero[check.now].Level * System.Single.Parse(jsondata["hero"][check.now]["offerprice"], System.Globalization.CultureInfo.InvariantCulture));
-            Manager.instance.hero[check.now].PlayerHp += System.Single.Parse(jsondata["hero"][check.now]["offer"][Manager.instance.hero[check.now].Level / 10]["hp"], System.Globalization.CultureInfo.InvariantCulture);
-            Manager.instance.hero[check.now].PlayerMaxHp += System.Single.Parse(jsondata["hero"][check.now]["offer"][Manager.instance.hero[check.now].Level / 10]["hp"], System.Globalization.CultureInfo.InvariantCulture);
-            Manager.instance.hero[check.now].PlayerAtk += System.Single.Parse(jsondata["hero"][check.now]["offer"][Manager.instance.hero[check.now].Level / 10]["attack"], System.Globalization.CultureInfo.InvariantCulture);
-            Manager.instance.hero[check.now].Piercing += System.Single.Parse(jsondata["hero"][check.now]["offer"][Manager.instance.hero[check.now].Level / 10]["pirece"], System.Globalization.CultureInfo.InvariantCulture);
+            Manager.instance.money -= (int)((50F * (Manager.instance.hero[check.now].Level / 10)) + 50 + int.Parse(jsondata["hero"][check.now]["upgradeprice"]) * Manager.instance.hero[check.now].Level * float.Parse(jsondata["hero"][check.now]["offerprice"], System.Globalization.CultureInfo.InvariantCulture));
+            Manager.instance.hero[check.now].PlayerHp += float.Parse(jsondata["hero"][check.now]["offer"][Manager.instance.hero[check.now].Level / 10]["hp"], System.Globalization.CultureInfo.InvariantCulture);
+            Manager.instance.hero[check.now].PlayerMaxHp += float.Parse(jsondata["hero"][check.now]["offer"][Manager.instance.hero[check.now].Level / 10]["hp"], System.Globalization.CultureInfo.InvariantCulture);
+            Manager.instance.hero[check.now].PlayerAtk += float.Parse(jsondata["hero"][check.now]["offer"][Manager.instance.hero[check.now].Level / 10]["attack"], System.Globalization.CultureInfo.InvariantCulture);
+            Manager.instance.hero[check.now].Piercing += float.Parse(jsondata["hero"][check.now]["offer"][Manager.instance.hero[check.now].Level / 10]["pirece"], System.Globalization.CultureInfo.InvariantCulture);
             // BulletUse and cooldown go down by the offer values, so upgrades make shots cheaper
             // and faster.
-            Manager.instance.hero[check.now].BulletUse -= System.Single.Parse(jsondata["hero"][check.now]["offer"][Manager.instance.hero[check.now].Level / 10]["bulletuse"], System.Globalization.CultureInfo.InvariantCulture);
-            Manager.instance.hero[check.now].cooldown -= System.Single.Parse(jsondata["hero"][check.now]["offer"][Manager.instance.hero[check.now].Level / 10]["cooldown"], System.Globalization.CultureInfo.InvariantCulture);
+            Manager.instance.hero[check.now].BulletUse -= float.Parse(jsondata["hero"][check.now]["offer"][Manager.instance.hero[check.now].Level / 10]["bulletuse"], System.Globalization.CultureInfo.InvariantCulture);
+            Manager.instance.hero[check.now].cooldown -= float.Parse(jsondata["hero"][check.now]["offer"][Manager.instance.hero[check.now].Level / 10]["cooldown"], System.Globalization.CultureInfo.InvariantCulture);
             Manager.instance.hero[check.now].Level++;
             Manager.instance.Effectsound(2);
             mp.updatestat(check.now);

@@ -64,7 +64,7 @@ public class Gold : ScriptItem {
                 {
                     Status.moneyget += Goldamount;
                 }
-                GoldText.text = (Status.moneyget).ToString();
+                GoldText.text = Status.moneyget.ToString();
                gameObject.SetActive(false);
             }
 
@@ -75,7 +75,7 @@ public class Gold : ScriptItem {
         }
 
         // Drifts left one unit per second unless crash2 is set.
-        if ((!Bg.crash2))
+        if (!Bg.crash2)
         {
             transform.Translate(Vector3.left * Time.deltaTime);
 

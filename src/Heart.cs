@@ -45,7 +45,7 @@ public class Heart : ScriptItem {
             ground = true;
         }
 
-        if ( (!Bg.crash2))
+        if (!Bg.crash2)
         {
             transform.Translate(Vector3.left * Time.deltaTime);
 

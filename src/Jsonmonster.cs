@@ -21,7 +21,7 @@ public class Jsonmonster : MonoBehaviour {
             if( a < 8 || a > 27 || a == 24)
             {
                 // Both monsterconfig and the monster array must reach index a, or this throws.
-                Manager.instance.monsterconfig[a].name = (string)jsondata["monster"][a]["name"];
+                Manager.instance.monsterconfig[a].name = jsondata["monster"][a]["name"];
                 // Only the first status and offer entry of each monster is read; chained
                 // assignment writes the same value to the monster and its config.
                 monster[a].BaseMHP = monster[a].BaseHP = Manager.instance.monsterconfig[a].status.hp = jsondata["monster"][a]["status"][0]["hp"].AsFloat;

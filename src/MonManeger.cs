@@ -166,7 +166,7 @@ public class MonManeger : MonoBehaviour {
             Manager.instance.BGMBoss();
             Bg.Bossfight = true;
             Bg.crash2 = true;
-            Scriptmon checkboss = new Scriptmon();
+            Scriptmon checkboss;
             // Boss scale varies from 0.8 to 1.5 times its base; both float bounds are inclusive.
             sizeset = UnityEngine.Random.Range(0.8f, 1.5f);
             switch (UnityEngine.Random.Range(0, 4))
@@ -625,7 +625,7 @@ public class MonManeger : MonoBehaviour {
 
     public void checkboss(string name, Bosswave wavenow)
     {
-        Scriptmon checkboss = new Scriptmon();
+        Scriptmon checkboss;
         
             // bossname must be one of these four, each tied to a fixed Boss slot, so Boss needs at
             // least four entries, each with a Scriptmon. Any other name activates no boss. Scale

@@ -94,7 +94,7 @@ public class PlayerStatus : MonoBehaviour
 					if(i<3 && Btnmain[i].activeSelf !=true){
 						Btnmain[i].SetActive(true);
 					}	
-				}else if(i < 3 && Btnmain[i].activeSelf == true && i<3){
+				}else if(i < 3 && Btnmain[i].activeSelf == true){
 					Btnmain[i].SetActive(false);
 				}
 			}

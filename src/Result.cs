@@ -66,7 +66,7 @@ public class Result : MonoBehaviour {
 					// Fraction of team HP left over the first three heroes, e.g. 300 of 1000 total
 					// gives 0.3. A total max HP of zero gives NaN, which fails every comparison
 					// below.
-					Perhp = (playscore.choose[0].PlayerHp + playscore.choose[1].PlayerHp + playscore.choose[2].PlayerHp)*1.0f/(playscore.choose[0].PlayerMaxHp + playscore.choose[1].PlayerMaxHp + playscore.choose[2].PlayerMaxHp);
+					Perhp = (playscore.choose[0].PlayerHp + playscore.choose[1].PlayerHp + playscore.choose[2].PlayerHp)/(playscore.choose[0].PlayerMaxHp + playscore.choose[1].PlayerMaxHp + playscore.choose[2].PlayerMaxHp);
 					if(monmanager.wave> Manager.instance.waverank){
 						Manager.instance.waverank = monmanager.wave;
 					}
