@@ -40,7 +40,7 @@ public class GameplayStart : MonoBehaviour {
             }
         }
         // The gauge is full at 8; for example, loadcheck 4 shows half width.
-        loadguage.localScale = new Vector3(loadcheck / 8, 1, 1);
+        loadguage.localScale = new Vector3(loadcheck / maxload, 1, 1);
         
 
         // 7.9 rather than 8 avoids depending on exact float equality; waithide may be started on
@@ -49,7 +49,7 @@ public class GameplayStart : MonoBehaviour {
         {
             StartCoroutine(waithide());
         }
-        else if(load > 0 && !busy && load < 8)
+        else if(load > 0 && !busy && load < maxload)
         {
             StartCoroutine(wait());
         }
