@@ -14,7 +14,8 @@ public class Wheelcontroler : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// state remembers whether the wheels run, so the Animator is toggled only when crash2 changes.
+		// state remembers whether the wheels run, so the Animator is toggled only when crash2
+		// changes.
 		if(Bg.crash2==false  && state == "Stop"){
 			state = "Play";
 			myAnim.enabled = true;
